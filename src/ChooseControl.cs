@@ -207,7 +207,7 @@ public class ChooseControl : MonoBehaviour {
 	void Load(){
 		
 		
-		DisplayEF.Zatemnenie(1, true);
+		DisplayEF.Zatemnenie(1, true, false);
 		
 		if (DisplayEF.Zatemnenie()>=0.5f){
 			

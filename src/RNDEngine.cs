@@ -13,7 +13,7 @@ public class RNDEngine : MonoBehaviour
 	public static void FixedUpdate()
 	{
 	}
-	public static int Value(int[] RND)
+	public static int Value(params int[] RND)
 	{
 		// Random.Range with int bounds excludes the maximum, so every index can be chosen; an
 		// empty array makes the indexing throw.

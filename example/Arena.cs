@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public static class Arena
+{
+	public static void Build()
+	{
+	}
+}

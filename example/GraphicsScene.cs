@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public static class GraphicsScene
+{
+	public static void Build()
+	{
+	}
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public static class Menus
+{
+	public static void Build()
+	{
+	}
+}

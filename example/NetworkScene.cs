@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public static class NetworkScene
+{
+	public static void Build()
+	{
+	}
+}

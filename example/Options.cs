@@ -1,0 +1,60 @@
+// The example's command line: the scene to open and what the player's device and choices are.
+using System;
+using System.Globalization;
+using UnityEngine;
+
+public static class Options
+{
+	public static string Scene = "0";
+	public static bool Lite;
+	public static bool NoObb;
+	public static string Player1 = "Martin", Player1Catch = "MartinCatch";
+	public static string Player2 = "AI", Player2Catch = "brcatch";
+	public static string Mode = "";
+	public static int Difficulty = 2;
+
+	public static void Parse(string[] args)
+	{
+		Scene = "0"; Lite = false; NoObb = false; Mode = ""; Difficulty = 2;
+		Player1 = "Martin"; Player1Catch = "MartinCatch"; Player2 = "AI"; Player2Catch = "brcatch";
+		Screen.width = 1280; Screen.height = 720; Host.FrameRate = 60;
+		for (int i = 0; i < args.Length; i++)
+		{
+			string a = args[i];
+			switch (a)
+			{
+				case "--size":
+					string[] wh = args[++i].Split('x');
+					Screen.width = int.Parse(wh[0]);
+					Screen.height = int.Parse(wh[1]);
+					break;
+				case "--fps": Host.FrameRate = float.Parse(args[++i], CultureInfo.InvariantCulture); break;
+				case "--lite": Lite = true; break;
+				case "--no-obb": NoObb = true; break;
+				case "--no-image-effects": SystemInfo.supportsImageEffects = false; break;
+				case "--prefs": PlayerPrefs.FilePath = args[++i]; break;
+				case "--seed": UnityEngine.Random.seed = int.Parse(args[++i]); break;
+				case "--p1": Player1 = args[++i]; break;
+				case "--p1catch": Player1Catch = args[++i]; break;
+				case "--p2": Player2 = args[++i]; break;
+				case "--p2catch": Player2Catch = args[++i]; break;
+				case "--mode": Mode = args[++i]; break;
+				case "--difficulty": Difficulty = int.Parse(args[++i]); break;
+				default:
+					if (a.StartsWith("--")) throw new ArgumentException("unknown option " + a);
+					Scene = a;
+					break;
+			}
+		}
+	}
+
+	/// <summary>Sets what the device and the earlier scenes would have set before the first scene opens.</summary>
+	public static void Apply()
+	{
+		VideoTexture_Lite.OBBAllow = !NoObb;
+		Quality_Control.isLite = Lite;
+		Viborpers.rejim = Mode;
+		Viborpers_Lite.rejim = Mode;
+		Viborpers.Difficult = Difficulty;
+	}
+}

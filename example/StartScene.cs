@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public static class StartScene
+{
+	public static void Build()
+	{
+	}
+}

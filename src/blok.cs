@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public class blok : MonoBehaviour {
+
+	public void blochara()
+	{
+	}
+}

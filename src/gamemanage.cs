@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public class gamemanage : MonoBehaviour {
+
+	public static bool Lock;
+	public static int win;
+}

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class playersclam : MonoBehaviour {
+
+	public static bool clamp = true;
+}

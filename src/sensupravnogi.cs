@@ -1,0 +1,10 @@
+using UnityEngine;
+
+public class sensupravnogi : MonoBehaviour {
+
+	public static bool attach;
+	public static bool usl = true;
+	public static bool left;
+	public static bool right;
+	public static bool centre;
+}

@@ -1,0 +1,254 @@
+// Stand-in of the Unity engine: rendering, physics and sound components. They keep their state
+// and print a line where a player would see or hear something; nothing is drawn or simulated.
+using System.Linq;
+using SkiaSharp;
+
+namespace UnityEngine
+{
+    public class Texture : Object
+    {
+        public int width = 4, height = 4;
+    }
+
+    public class Texture2D : Texture
+    {
+        Color[] pixels;
+
+        public Texture2D(int width, int height)
+        {
+            this.width = width;
+            this.height = height;
+            pixels = Enumerable.Repeat(Color.white, width * height).ToArray();
+        }
+
+        /// <summary>A blank picture of one colour, as the host's placeholder for missing art.</summary>
+        public static Texture2D Blank(string name, Color fill)
+        {
+            Texture2D t = new Texture2D(4, 4) { name = name };
+            for (int i = 0; i < t.pixels.Length; i++) t.pixels[i] = fill;
+            return t;
+        }
+
+        /// <summary>Reads a PNG or JPG; false when the bytes are no picture.</summary>
+        public bool LoadImage(byte[] data)
+        {
+            using (SKBitmap bmp = SKBitmap.Decode(data))
+            {
+                if (bmp == null) return false;
+                width = bmp.Width;
+                height = bmp.Height;
+                pixels = new Color[width * height];
+                for (int y = 0; y < height; y++)
+                    for (int x = 0; x < width; x++)
+                    {
+                        SKColor c = bmp.GetPixel(x, height - 1 - y);
+                        pixels[y * width + x] = new Color(c.Red / 255f, c.Green / 255f, c.Blue / 255f, c.Alpha / 255f);
+                    }
+                return true;
+            }
+        }
+
+        /// <summary>The picture as JPG bytes.</summary>
+        public byte[] EncodeToJPG()
+        {
+            using (SKBitmap bmp = new SKBitmap(width, height))
+            {
+                for (int y = 0; y < height; y++)
+                    for (int x = 0; x < width; x++)
+                    {
+                        Color c = pixels[y * width + x];
+                        bmp.SetPixel(x, height - 1 - y, new SKColor((byte)(c.r * 255), (byte)(c.g * 255), (byte)(c.b * 255), (byte)(c.a * 255)));
+                    }
+                using (SKData data = bmp.Encode(SKEncodedImageFormat.Jpeg, 75)) return data.ToArray();
+            }
+        }
+    }
+
+    public enum RenderTextureFormat { Default }
+
+    public class RenderTexture : Texture
+    {
+        public RenderTexture(int width, int height, int depth, RenderTextureFormat format) { this.width = width; this.height = height; }
+    }
+
+    public class Material : Object
+    {
+        readonly System.Collections.Generic.Dictionary<string, Texture> textures = new System.Collections.Generic.Dictionary<string, Texture>();
+
+        public Material() { }
+        public Material(Material source) { name = source.name; foreach (var kv in source.textures) textures[kv.Key] = kv.Value; }
+
+        public Texture mainTexture { get { return GetTexture("_MainTex"); } set { SetTexture("_MainTex", value); } }
+
+        public void SetTexture(string property, Texture texture)
+        {
+            textures[property] = texture;
+            Host.Print("Material " + name + " " + property + ": " + (texture == null ? "none" : texture.name));
+        }
+
+        public Texture GetTexture(string property) { Texture t; return textures.TryGetValue(property, out t) ? t : null; }
+    }
+
+    public class Renderer : Behaviour
+    {
+        Material shared = new Material();
+        bool instanced;
+        /// <summary>Host: the size of the box the renderer fills around its object.</summary>
+        public Vector3 size = Vector3.one;
+
+        public Material sharedMaterial { get { return shared; } set { shared = value; instanced = false; } }
+
+        /// <summary>The renderer's own copy of its material, made on first use as Unity does.</summary>
+        public Material material
+        {
+            get
+            {
+                if (!instanced) { shared = new Material(shared) { name = shared.name + " (Instance)" }; instanced = true; }
+                return shared;
+            }
+            set { shared = value; instanced = true; }
+        }
+
+        public Bounds bounds { get { return new Bounds(transform.position, size); } }
+    }
+
+    public class Camera : Behaviour
+    {
+        public bool orthographic;
+        public float orthographicSize = 5f;
+        public float fieldOfView = 60f;
+        public float nearClipPlane = 0.3f;
+        public float farClipPlane = 1000f;
+        public float aspect = (float)Screen.width / Screen.height;
+        public int cullingMask = -1;
+        public RenderTexture targetTexture;
+
+        public static Camera main
+        {
+            get { GameObject go = GameObject.FindGameObjectWithTag("MainCamera"); return go == null ? null : go.camera; }
+        }
+
+        public void Render() { Host.Print("Camera " + name + " renders" + (targetTexture == null ? "" : " into " + targetTexture.name)); }
+    }
+
+    public class Projector : Behaviour
+    {
+        public float orthographicSize = 5f;
+        public Material material = new Material();
+        public int ignoreLayers;
+    }
+
+    public class GUIElement : Behaviour
+    {
+        internal virtual GUIItem Describe() { return null; }
+
+        /// <summary>Converts Input's pixels (origin bottom left) into the GUI's (origin top left).</summary>
+        internal static Rect ToGui(Rect r) { return new Rect(r.x, Screen.height - r.y - r.height, r.width, r.height); }
+    }
+
+    public class GUITexture : GUIElement
+    {
+        public Texture texture;
+        public Color color = new Color(0.5f, 0.5f, 0.5f, 0.5f);
+        public Rect pixelInset;
+
+        /// <summary>Where it stands on screen in Input's pixels: its viewport position and scale plus the inset.</summary>
+        public Rect GetScreenRect()
+        {
+            Vector3 p = transform.position, s = transform.localScale;
+            return new Rect(p.x * Screen.width - s.x * Screen.width / 2 + pixelInset.x, p.y * Screen.height - s.y * Screen.height / 2 + pixelInset.y,
+                s.x * Screen.width + pixelInset.width, s.y * Screen.height + pixelInset.height);
+        }
+
+        public bool HitTest(Vector3 screenPosition) { return enabled && GetScreenRect().Contains(screenPosition); }
+
+        internal override GUIItem Describe()
+        {
+            return new GUIItem { Kind = "GUITexture", Text = name + ": " + (texture == null ? "none" : texture.name) + " alpha " + color.a.ToString("0.0"), Rect = ToGui(GetScreenRect()) };
+        }
+    }
+
+    public class GUIText : GUIElement
+    {
+        public string text = "";
+        public int fontSize;
+        public Vector2 pixelOffset;
+        public Color color = Color.white;
+
+        internal override GUIItem Describe()
+        {
+            Vector3 p = transform.position;
+            return new GUIItem { Kind = "GUIText", Text = text, Rect = ToGui(new Rect(p.x * Screen.width + pixelOffset.x, p.y * Screen.height + pixelOffset.y, 0, 0)) };
+        }
+    }
+
+    public class Collider : Behaviour
+    {
+        public Bounds bounds { get { return new Bounds(transform.position, Vector3.one); } }
+    }
+
+    public enum RigidbodyConstraints { None = 0, FreezePosition = 14, FreezeRotation = 112, FreezeAll = 126 }
+
+    public class Rigidbody : Component
+    {
+        public RigidbodyConstraints constraints;
+        public Vector3 velocity;
+        public float mass = 1f;
+
+        public void AddForce(Vector3 force)
+        {
+            velocity += force / mass * Time.fixedDeltaTime;
+            Host.Print(name + " pushed by " + force);
+        }
+    }
+
+    public class AudioClip : Object
+    {
+        public float length = 1f;
+    }
+
+    public static class AudioListener
+    {
+        public static float volume = 1f;
+    }
+
+    public class AudioSource : Behaviour
+    {
+        public AudioClip clip;
+        public float volume = 1f;
+        float until = -1;
+
+        public bool isPlaying { get { return Time.time < until; } }
+
+        public void Play()
+        {
+            until = Time.time + (clip == null ? 0 : clip.length);
+            Sound(clip);
+        }
+
+        public void Stop() { until = -1; }
+        public void PlayOneShot(AudioClip c) { Sound(c); }
+        public void PlayOneShot(AudioClip c, float volumeScale) { Sound(c); }
+
+        void Sound(AudioClip c)
+        {
+            Host.Print("Sound " + (c == null ? "none" : c.name) + " from " + name + (AudioListener.volume <= 0 ? " (muted)" : ""));
+        }
+    }
+
+    public class ParticleSystem : Component
+    {
+        public float time;
+    }
+
+    public class LightmapData
+    {
+        public Texture2D lightmapFar;
+        public Texture2D lightmapNear;
+    }
+
+    public static class LightmapSettings
+    {
+        public static LightmapData[] lightmaps = new LightmapData[0];
+    }
+}
