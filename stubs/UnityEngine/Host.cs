@@ -147,6 +147,7 @@ namespace UnityEngine
         public static void Frame()
         {
             Input.BeginFrame();
+            Network.Poll();
             float dt = 1f / FrameRate;
             Time.realtimeSinceStartup += dt;
             Time.BeginFrame(dt);

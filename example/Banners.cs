@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public static class Banners
+{
+	public static void Add()
+	{
+	}
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public static class TouchPads
+{
+	public static void Add()
+	{
+	}
+}
