@@ -12,12 +12,13 @@ public static class Options
 	public static string Player2 = "AI", Player2Catch = "brcatch";
 	public static string Mode = "";
 	public static int Difficulty = 2;
+	public static int GraphLevel = 4;
 
 	public static void Parse(string[] args)
 	{
-		Scene = "0"; Lite = false; NoObb = false; Mode = ""; Difficulty = 2;
+		Scene = "0"; Lite = false; NoObb = false; Mode = ""; Difficulty = 2; GraphLevel = 4;
 		Player1 = "Martin"; Player1Catch = "MartinCatch"; Player2 = "AI"; Player2Catch = "brcatch";
-		Screen.width = 1280; Screen.height = 720; Host.FrameRate = 60;
+		Screen.width = 1280; Screen.height = 720; Host.FrameRate = 60; SystemInfo.supportsImageEffects = true;
 		for (int i = 0; i < args.Length; i++)
 		{
 			string a = args[i];
@@ -40,6 +41,7 @@ public static class Options
 				case "--p2catch": Player2Catch = args[++i]; break;
 				case "--mode": Mode = args[++i]; break;
 				case "--difficulty": Difficulty = int.Parse(args[++i]); break;
+				case "--graph-level": GraphLevel = int.Parse(args[++i]); break;
 				default:
 					if (a.StartsWith("--")) throw new ArgumentException("unknown option " + a);
 					Scene = a;
@@ -53,6 +55,7 @@ public static class Options
 	{
 		VideoTexture_Lite.OBBAllow = !NoObb;
 		Quality_Control.isLite = Lite;
+		Quality_Control.GraphLevel = GraphLevel;
 		Viborpers.rejim = Mode;
 		Viborpers_Lite.rejim = Mode;
 		Viborpers.Difficult = Difficulty;

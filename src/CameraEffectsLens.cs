@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// Checks the graphics level and image-effect support once, in Start.
+/// Switches the tilt-shift effect off once, in Start, below graphics level 3 or without image effects.
 /// </summary>
 public class CameraEffectsLens : MonoBehaviour
 {
@@ -14,7 +14,7 @@ public class CameraEffectsLens : MonoBehaviour
 	{
 		
 		
-		if(Quality_Control.GraphLevel<3 || !SystemInfo.supportsImageEffects)GetComponent<TiltShift>();
+		if(Quality_Control.GraphLevel<3 || !SystemInfo.supportsImageEffects)GetComponent<TiltShift>().enabled = false;
 	}
 	
 	
