@@ -4,5 +4,6 @@ public static class Menus
 {
 	public static void Build()
 	{
+		Banners.Add();
 	}
 }

@@ -32,7 +32,8 @@ namespace UnityEngine
         /// <summary>Reads a PNG or JPG; false when the bytes are no picture.</summary>
         public bool LoadImage(byte[] data)
         {
-            using (SKBitmap bmp = SKBitmap.Decode(data))
+            using (SKCodec codec = SKCodec.Create(new SKMemoryStream(data)))
+            using (SKBitmap bmp = codec == null ? null : SKBitmap.Decode(codec))
             {
                 if (bmp == null) return false;
                 width = bmp.Width;

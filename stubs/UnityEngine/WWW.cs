@@ -1,6 +1,7 @@
-// Stand-in of the Unity engine: WWW, a real HTTP GET that honours the http_proxy setting; a
-// coroutine that yields it resumes once the download has ended.
+// Stand-in of the Unity engine: WWW, a real HTTP GET that honours the http_proxy setting (read at
+// each request); a coroutine that yields it resumes once the download has ended.
 using System;
+using System.Net;
 using System.Net.Http;
 using System.Threading.Tasks;
 
@@ -8,7 +9,7 @@ namespace UnityEngine
 {
     public class WWW
     {
-        static readonly HttpClient client = new HttpClient { Timeout = TimeSpan.FromSeconds(10) };
+        readonly HttpClient client;
         readonly Task<HttpResponseMessage> request;
         byte[] data;
         string failure;
@@ -16,6 +17,11 @@ namespace UnityEngine
         public WWW(string url)
         {
             this.url = url;
+            // HttpClient's own default proxy reads the environment once a process; this reads it now.
+            string proxy = Environment.GetEnvironmentVariable("http_proxy") ?? Environment.GetEnvironmentVariable("HTTP_PROXY");
+            HttpClientHandler handler = new HttpClientHandler { UseProxy = !string.IsNullOrEmpty(proxy) };
+            if (handler.UseProxy) handler.Proxy = new WebProxy(proxy);
+            client = new HttpClient(handler) { Timeout = TimeSpan.FromSeconds(10) };
             request = client.GetAsync(url);
         }
 
@@ -26,7 +32,7 @@ namespace UnityEngine
             get
             {
                 if (!request.IsCompleted) return false;
-                if (data == null && failure == null) Finish();
+                if (data == null && failure == null) { Finish(); client.Dispose(); }
                 return true;
             }
         }
