@@ -94,11 +94,15 @@ public static class Program
 			case "show":
 				Show(Find(w[1]), w.Length > 2 ? w[2] : null);
 				break;
+			case "wait":
+				// Real time passes, e.g. for a download, while no frame runs.
+				System.Threading.Thread.Sleep((int)(Num(w[1]) * 1000));
+				break;
 			case "quit":
 				Application.Quit();
 				break;
 			default:
-				Console.WriteLine("? commands: frames N, hold KEY N, touch x,y [x,y...] N, click X Y, press TEXT, hover NAME, state OBJ STATE [TAG], param OBJ NAME VALUE, load LEVEL, pause on|off, show NAME [COMPONENT], quit");
+				Console.WriteLine("? commands: frames N, hold KEY N, touch x,y [x,y...] N, click X Y, press TEXT, hover NAME, state OBJ STATE [TAG], param OBJ NAME VALUE, load LEVEL, pause on|off, show NAME [COMPONENT], wait SECONDS, quit");
 				break;
 		}
 	}
