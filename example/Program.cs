@@ -12,6 +12,7 @@ public static class Program
 
 	public static void Main(string[] args)
 	{
+		CultureInfo.CurrentCulture = CultureInfo.InvariantCulture; // numbers print alike whatever the machine's language
 		Host.Output = line => Console.WriteLine("[" + Host.FrameCount + "] " + line);
 		Setup(args);
 		string command;

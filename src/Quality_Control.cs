@@ -1,9 +1,10 @@
 /*
  * Runs the startup loading screen. Awake forces top quality and GraphLevel 4, and Start sets the
- * loading text, its language and the lite flag, then calls LoadLevel. Update acts once time passes
- * 1, 2 and 3. It picks GraphLevel from the frame-rate range that LateUpdate samples, then loads
- * the main menu or switches to the licence window. OnGUI draws that window, whose Start button
- * loads Mainmenu2 and can save a don't-show-again flag.
+ * loading text, its language and the lite flag, and on Windows loads the main menu at once. Update
+ * advances time and acts once it passes 1, 2 and 3. At 2 it picks GraphLevel once from the
+ * frame-rate range that LateUpdate samples, then at 3 loads the main menu or switches to the
+ * licence window. OnGUI draws that window, whose Start button loads Mainmenu2 and can save a
+ * don't-show-again flag.
  */
 using System;
 using UnityEngine;
@@ -93,13 +94,13 @@ public class Quality_Control : MonoBehaviour
 				Application.LoadLevel("Mainmenu2_Lite");
 			}
 		}
-		Application.LoadLevel("Mainmenu2_Lite");
 	}
 	protected void Update()
 	{
 		DisplayEF.Zatemnenie(1f, true, true);
 		if (!this.Switch)
 		{
+			this.time += Time.deltaTime;
 			if (!Quality_Control.Movie)
 			{
 				this.time = 5f;
@@ -115,7 +116,7 @@ public class Quality_Control : MonoBehaviour
 				this.TextLoad.guiText.pixelOffset = new Vector2((float)(Screen.width / 26), (float)(Screen.height / 16 * 15));
 				this.Delta += Time.deltaTime;
 				this.frames++;
-				if (this.time > 2f && !this.pr)
+				if (this.time > 2f && this.pr)
 				{
 					// The estimate is the midpoint of the sampled range: min 10 and max 30 give
 					// 20, which is GraphLevel 3. Below 20 only non-iPhone platforms get tiers 1 or

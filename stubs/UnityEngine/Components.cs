@@ -209,7 +209,16 @@ namespace UnityEngine
 
     public static class AudioListener
     {
-        public static float volume = 1f;
+        static float level = 1f;
+
+        /// <summary>The master volume; a change is heard, so it prints.</summary>
+        public static float volume
+        {
+            get { return level; }
+            set { if (value != level) Host.Print("Sound volume " + value); level = value; }
+        }
+
+        internal static void Reset() { level = 1f; }
     }
 
     public class AudioSource : Behaviour

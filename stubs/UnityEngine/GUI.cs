@@ -56,7 +56,7 @@ namespace UnityEngine
         {
             foreach (GameObject go in Host.Objects.Where(o => o.activeInHierarchy))
                 foreach (GUIElement e in go.GetComponents<GUIElement>())
-                    if (e.enabled) frame.Add(e.Describe());
+                    if (e.enabled && !(e is GUITexture && ((GUITexture)e).texture == null)) frame.Add(e.Describe()); // no picture, nothing drawn
             drawn = frame;
             click = null;
         }
@@ -67,7 +67,8 @@ namespace UnityEngine
         {
             Rect abs = new Rect(r.x + offset.x, r.y + offset.y, r.width, r.height);
             frame.Add(new GUIItem { Kind = kind, Text = text ?? "", Rect = abs });
-            if (click == null || !abs.Contains(click.Value)) return false;
+            // Only controls take a click; windows, labels, boxes and pictures let it through.
+            if (click == null || !abs.Contains(click.Value) || kind == "Window" || kind == "Label" || kind == "Box" || kind == "Texture") return false;
             click = null;
             return true;
         }

@@ -73,9 +73,9 @@ namespace UnityEngine
             }
             foreach (var kv in staticsAtStart) kv.Key.SetValue(null, kv.Value);
             foreach (GameObject go in objects) go.destroyed = true;
-            objects.Clear(); destroyQueue.Clear(); invokes.Clear(); Log.Clear();
+            objects.Clear(); destroyQueue.Clear(); invokes.Clear(); Log.Clear(); reported.Clear();
             pendingLevel = -1; fixedBacklog = 0; FrameCount = 0; QuitRequested = false;
-            Time.Reset(); Input.Reset(); GUI.Reset(); AudioListener.volume = 1f;
+            Time.Reset(); Input.Reset(); GUI.Reset(); AudioListener.Reset();
             Application.loadedLevel = -1; Application.loadedLevelName = "";
             PlayerPrefs.Load();
         }
@@ -280,10 +280,14 @@ namespace UnityEngine
             return true;
         }
 
+        static readonly HashSet<string> reported = new HashSet<string>();
+
+        /// <summary>Shows a script's exception; one repeated every frame is shown once, as the console's Collapse does.</summary>
         static void Report(MonoBehaviour mb, Exception e)
         {
             string at = (e.StackTrace ?? "").Split('\n').FirstOrDefault() ?? "";
-            Debug.LogError(e.GetType().Name + ": " + e.Message + " (" + mb.GetType().Name + " on " + mb.name + ") " + at.Trim());
+            string line = e.GetType().Name + ": " + e.Message + " (" + mb.GetType().Name + " on " + mb.name + ") " + at.Trim();
+            if (reported.Add(line)) Debug.LogError(line);
         }
 
         /// <summary>Sends a message to every active script, as the player does for OnApplicationPause.</summary>
