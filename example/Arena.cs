@@ -1,8 +1,264 @@
+// The fight arena, also used for the Tutorial: the two fighters with the Bip01 rig, their Animator
+// set up as the fighters' controller asset would set it, and the places, cameras and managers the
+// fight scripts look up. Each fighter's controller and throw script come from the command line.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
 using UnityEngine;
 
 public static class Arena
 {
+	/// <summary>
+	/// An attack of the controller asset: the parameter and value that start it and its state; for
+	/// MultiAnimInfo the limb it arms, the opponent's guard side (0 left, 1 right, 2 down, 3 top,
+	/// 4 front), its hit window and whether more hits chain from it.
+	/// </summary>
+	class Attack
+	{
+		public string param, state, limb;
+		public int value, side;
+		public float from, to;
+		public bool chain;
+		public Attack(string param, int value, string state, string limb = null, int side = 0, float from = 0, float to = 0, bool chain = false)
+		{
+			this.param = param; this.value = value; this.state = state; this.limb = limb;
+			this.side = side; this.from = from; this.to = to; this.chain = chain;
+		}
+	}
+
+	static readonly Attack[] attacks =
+	{
+		new Attack("hits", 1, "Base.jab-right-v2", "pruka", 4, 0.3f, 0.6f, true),
+		new Attack("hits", 2, "Base.jab-left-v2", "lruka", 4, 0.3f, 0.6f, true),
+		new Attack("hits", 3, "Base.pronosniypravoyrukoy"),
+		new Attack("hits", 4, "Base.pronosniylevoyrukoy"),
+		new Attack("hits", 5, "Base.jab-right-v2"),
+		new Attack("hits", 6, "Base.jab-left-v2"),
+		new Attack("hits2", 3, "Base.perednee-hit", "lnoga", 3, 0.4f, 0.7f),
+		new Attack("hits2", 4, "Base.lej-hit", "pnoga", 3, 0.4f, 0.7f),
+		new Attack("hits2", 5, "Base.backstab", "pnoga", 1, 0.4f, 0.7f),
+		new Attack("hits2", 6, "Base.s ponojki", "pnoga", 2, 0.3f, 0.6f),
+		new Attack("hits2", 7, "Base.back-around-kick", "pnoga", 1, 0.4f, 0.7f),
+		new Attack("hits2", 8, "Base.teck-vverhpravoy", "pnoga", 2, 0.3f, 0.6f),
+		new Attack("hits2", 9, "Base.teck-vverhlevoy", "lnoga", 2, 0.3f, 0.6f),
+		new Attack("combo", 1, "Base.pronosniylevoyrukoy"),
+	};
+
+	/// <summary>The anchors the throw scripts and Cam_EffectForTag find under Bip01/cameras.</summary>
+	static readonly string[] anchors = ("camclose1 camclose11 camclose2 camclose22 camclose3 camclose4 camclose5 camclose6 camdown1 camdown2 camdown33 " +
+		"cammiddle1 cammiddle2 cammiddle22 cammiddle4 camtop1 camtop11 camtop2 camtop22 camtop23 camtop233 camtop3 camtop33 camtop4 oppos oppos2").Split(' ');
+
 	public static void Build()
 	{
+		KeptFade();
+		GameObject centre = Place("centre", Vector3.zero, Vector3.right);
+		Place("stnd2", new Vector3(0, 1.6f, -4f), Vector3.forward).transform.LookAt(centre.transform.position + Vector3.up);
+		Place("cut1", new Vector3(-2f, 0, 0), Vector3.right);
+		Place("cut2", new Vector3(2f, 0, 0), -Vector3.right);
+		Place("clamp1", new Vector3(-10f, 0, 0), Vector3.right);
+		Place("clamp2", new Vector3(10f, 0, 0), -Vector3.right);
+
+		// Prefabs are kept under an inactive holder, out of the running scene.
+		GameObject prefabs = Scenes.Make("prefabs");
+		prefabs.SetActive(false);
+		Animator a1 = Fighter("player1", -1.5f, Options.Player1, Options.Player1Catch, prefabs);
+		Animator a2 = Fighter("player2", 1.5f, Options.Player2, Options.Player2Catch, prefabs);
+		Controller(a1, a2);
+		Controller(a2, a1);
+
+		GameObject cam = Scenes.Make("Main Camera", null, "MainCamera");
+		cam.transform.position = GameObject.Find("stnd2").transform.position;
+		cam.AddComponent<Camera>();
+		cam.AddComponent<CCamera>();
+
+		GameObject manager = Scenes.Make("Levelmanager");
+		manager.AddComponent<cutscenes>();
+		manager.AddComponent<gamemanage>();
+		manager.AddComponent<Timer>();
+		manager.AddComponent<playersclam>();
+
+		Effect effect = Scenes.Make("Effect").AddComponent<Effect>();
+		effect.bloodp = Scenes.Make("blood", prefabs);
+		effect.tokp = Scenes.Make("tok", prefabs);
+
+		GameObject menu = Scenes.Make("menu");
+		menu.AddComponent<NetworkView>();
+		if (Quality_Control.isLite)
+		{
+			INGAME_MENU_Lite m = menu.AddComponent<INGAME_MENU_Lite>();
+			m.skin = new GUISkin(); m.style = new GUIStyle(); m.button = new GUIStyle(); m.MultLOG = new GUIStyle();
+		}
+		else
+		{
+			INGAME_MENU m = menu.AddComponent<INGAME_MENU>();
+			m.skin = new GUISkin(); m.style = new GUIStyle(); m.button = new GUIStyle(); m.MultLOG = new GUIStyle();
+		}
+		TouchPads.Add();
+	}
+
+	/// <summary>The fade that the start scene keeps across levels, made here when the arena is opened first.</summary>
+	static void KeptFade()
+	{
+		if (Host.Objects.Any(o => o.GetComponent<DisplayEF>() != null)) return;
+		GameObject fade = Scenes.Make("fade");
+		fade.AddComponent<GUITexture>();
+		DisplayEF ef = fade.AddComponent<DisplayEF>();
+		ef.black = Scenes.Blank("black");
+		ef.white = Texture2D.Blank("white", Color.white);
+	}
+
+	static GameObject Place(string name, Vector3 position, Vector3 forward)
+	{
+		GameObject go = Scenes.Make(name);
+		go.transform.position = position;
+		go.transform.forward = forward;
+		return go;
+	}
+
+	static Animator Fighter(string name, float x, string controller, string thrower, GameObject prefabs)
+	{
+		GameObject f = Scenes.Make(name);
+		f.transform.position = new Vector3(x, 0, 0);
+		f.transform.rotation = Quaternion.LookRotation(new Vector3(-x, 0, 0));
+		Transform hand = Rig(f);
+		Animator a = f.AddComponent<Animator>();
+		f.AddComponent<Collider>();
+		f.AddComponent<Rigidbody>().constraints = RigidbodyConstraints.FreezeRotation;
+		f.AddComponent<AudioSource>();
+		f.AddComponent<NetworkView>();
+		f.AddComponent<MultiAnimInfo>().animInfo = Table();
+		Script(f, controller, hand, prefabs);
+		Script(f, thrower, hand, prefabs);
+		f.AddComponent<salterfalls>();
+		f.AddComponent<blok>();
+		f.AddComponent<Cam_EffectForTag>();
+		f.AddComponent<REND>();
+		f.AddComponent<DetectNormilized>();
+		return a;
+	}
+
+	/// <summary>Adds a script by its class name, with blank stand-ins for its sounds and prefabs.</summary>
+	static void Script(GameObject f, string name, Transform hand, GameObject prefabs)
+	{
+		Type t = typeof(Quality_Control).Assembly.GetType(name);
+		if (t == null || !t.IsSubclassOf(typeof(MonoBehaviour))) throw new ArgumentException("no script " + name);
+		Component c = f.AddComponent(t);
+		foreach (FieldInfo fi in t.GetFields(BindingFlags.Public | BindingFlags.Instance))
+		{
+			if (fi.FieldType == typeof(AudioClip)) fi.SetValue(c, Scenes.Clip(fi.Name));
+			// Ralph's batons are held in the hand; the other objects are prefabs.
+			else if (fi.FieldType == typeof(GameObject)) fi.SetValue(c, Scenes.Make(fi.Name, fi.Name.StartsWith("Dubinka") ? hand.gameObject : prefabs));
+		}
+	}
+
+	/// <summary>The Bip01 rig standing about 1.8 high, facing its local forward; "empty"-tagged hit objects sit at the hands, feet and head. Returns the right hand.</summary>
+	static Transform Rig(GameObject f)
+	{
+		GameObject bip = Bone("Bip01", f, 0, 1f, 0);
+		GameObject spine = Bone("Bip01 Spine", Bone("Bip01 Pelvis", bip, 0, 0, 0), 0, 0.1f, 0);
+		foreach (string side in new[] { "L", "R" })
+		{
+			float x = side == "L" ? -0.1f : 0.1f;
+			GameObject foot = Bone("Bip01 " + side + " Foot", Bone("Bip01 " + side + " Calf", Bone("Bip01 " + side + " Thigh", spine, x, -0.15f, 0), 0, -0.45f, 0.1f), 0, -0.45f, 0.15f);
+			Hit(foot, 0.1f);
+		}
+		GameObject spine3 = Bone("Bip01 Spine3", Bone("Bip01 Spine2", Bone("Bip01 Spine1", spine, 0, 0.1f, 0), 0, 0.1f, 0), 0, 0.1f, 0);
+		spine3.AddComponent<Collider>();
+		GameObject neck = Bone("Bip01 Neck", spine3, 0, 0.1f, 0);
+		GameObject hand = null;
+		foreach (string side in new[] { "L", "R" })
+		{
+			float x = side == "L" ? -0.15f : 0.15f;
+			GameObject clavicle = Bone("Bip01 " + side + " Clavicle", neck, x, 0, 0);
+			hand = Bone("Bip01 " + side + " Hand", Bone("Bip01 " + side + " Forearm", Bone("Bip01 " + side + " UpperArm", clavicle, 0, -0.05f, 0.05f), 0, -0.1f, 0.15f), 0, 0, 0.15f);
+			Hit(hand, 0.05f);
+		}
+		Hit(Bone("Bip01 Head", neck, 0, 0.15f, 0), 0.1f);
+		GameObject cameras = Bone("cameras", bip, 0, 0, 0);
+		foreach (string n in anchors)
+		{
+			Vector3 p = n.StartsWith("camtop") ? new Vector3(1.5f, 2f, 0.5f) : n.StartsWith("camdown") ? new Vector3(1.5f, -0.7f, 1f)
+				: n.StartsWith("cammiddle") ? new Vector3(2.5f, 0.3f, 1.2f) : n == "oppos" ? new Vector3(0, -1f, 1.2f) : n == "oppos2" ? new Vector3(0, -1f, 2.5f)
+				: new Vector3(1.2f, 0.5f, 1f);
+			Bone(n, cameras, p.x, p.y, p.z);
+		}
+		return hand.transform;
+	}
+
+	static GameObject Bone(string name, GameObject parent, float x, float y, float z)
+	{
+		GameObject b = Scenes.Make(name, parent);
+		b.transform.localPosition = new Vector3(x, y, z);
+		b.transform.localRotation = Quaternion.identity;
+		return b;
+	}
+
+	static void Hit(GameObject limb, float ahead) { Bone("hit", limb, 0, 0, ahead).tag = "empty"; }
+
+	/// <summary>One MultiAnimInfo row for each attack state that arms a limb.</summary>
+	static List<AnimInfo> Table()
+	{
+		List<AnimInfo> rows = new List<AnimInfo>();
+		foreach (Attack at in attacks.Where(a => a.limb != null))
+			rows.Add(new AnimInfo
+			{
+				StateName = at.state, StateNameHash = Animator.StringToHash(at.state), side = at.side, konech = at.limb,
+				starthit = at.from, endhit = at.to,
+				transist = at.chain ? new List<Transits> { new Transits { Property = "hits", Value = 1, parameter = "hits" } } : new List<Transits>()
+			});
+		return rows;
+	}
+
+	static float Norm(Animator a) { return a.GetCurrentAnimatorStateInfo(0).normalizedTime; }
+	static bool Alive(Animator a) { return a.GetFloat("hp") > 0; }
+	static bool Caught(Animator a) { return a.GetCurrentAnimatorStateInfo(0).IsTag("catch"); }
+
+	/// <summary>The root motion of walking: forward by vperedfl above 0.5, back below; the bodies' colliders stop a fighter at the other.</summary>
+	static Vector3 Walk(Animator a, Animator op, float v)
+	{
+		if (v > 0 && a.collider.enabled && op.collider.enabled && Vector3.Distance(a.transform.position, op.transform.position) < 0.8f) v = 0;
+		return new Vector3(0, 0, v * 2f);
+	}
+
+	/// <summary>The states of the "catches" values: grab 2/3, throws up to 43, intros 44 to 53, victories 54 to 67 and the loser's 100/101, a throw's blow 102, a broken grab 90/91.</summary>
+	static string Catches(int v) { return v == 91 ? "catches.cancel" : "catches.c" + v; }
+
+	static float Length(int v) { return v <= 3 ? 1.2f : v <= 43 ? 3f : v <= 53 ? 5f : v <= 67 || v >= 100 && v <= 101 ? 8f : v == 102 ? 0.3f : 1f; }
+
+	/// <summary>The fighters' controller asset: its parameters, states and transitions, in the order it tries them.</summary>
+	static void Controller(Animator a, Animator op)
+	{
+		a.SetFloat("hp", 100f);
+		a.SetFloat("vperedfl", 0.5f);
+		a.AddState("Base.Idle", "idle", true, 1f, x => Walk(x, op, x.GetFloat("vperedfl") - 0.5f));
+		a.AddState("Base.roll", "idle2", false, 0.8f, x => Walk(x, op, Mathf.Clamp(x.GetFloat("vperedfl") - 0.5f, -1f, 1f) * 1.5f));
+		a.AddState("Base.flip", "idle2", false, 0.8f, x => Walk(x, op, Mathf.Clamp(x.GetFloat("vperedfl") - 0.5f, -1f, 1f) * 1.5f));
+		a.AddState("Base.blok", "blok", true);
+		a.AddState("pack.DIE", "", true, 2f);
+		a.AddState("catches.catch-fire", "catch", false, 0.6f);
+		a.AddState("Base.catch[plechi-blansh]-salt1", "", false, 1.5f);
+		a.AddState("catches.catch[plechi-blansh]-salt2", "catch", false, 1.5f);
+		a.AddState("Base.change-step2", "", false, 0.6f);
+		a.AddState("Base.zadnee-na stoyku", "", false, 0.6f);
+		foreach (Attack at in attacks) a.AddState(at.state, "", false, 0.7f);
+		int[] catches = Enumerable.Range(2, 66).Concat(new[] { 90, 91, 100, 101, 102 }).ToArray();
+		// The loser's states 100 and 101 hold it down until the next fight.
+		foreach (int v in catches) a.AddState(Catches(v), "catch", v == 100 || v == 101, Length(v));
+
+		foreach (int v in catches) a.AddTransition(null, Catches(v), x => x.GetInteger("catches") == v);
+		a.AddTransition("Base.catch[plechi-blansh]-salt1", "Base.change-step2", x => x.GetInteger("catches") == 180);
+		a.AddTransition("Base.catch[plechi-blansh]-salt1", "Base.zadnee-na stoyku", x => Norm(x) >= 0.95f);
+		a.AddTransition(null, "pack.DIE", x => !Alive(x) && !Caught(x));
+		a.AddTransition("pack.DIE", "Base.Idle", x => Alive(x) && x.GetBool("vstaet"));
+		a.AddTransition(null, "catches.catch-fire", x => Alive(x) && x.GetBool("catch") && !Caught(x));
+		foreach (Attack at in attacks)
+			a.AddTransition(null, at.state, x => Alive(x) && !Caught(x) && x.GetInteger(at.param) == at.value, 0.1f, at.param == "combo" ? "combo1" : "");
+		foreach (string s in attacks.Select(at => at.state).Distinct().Concat(new[] { "Base.zadnee-na stoyku", "Base.change-step2" }))
+			a.AddTransition(s, "Base.Idle", x => Norm(x) >= 0.9f, 0.2f, "off");
+		a.AddTransition("Base.Idle", "Base.blok", x => Alive(x) && x.GetBool("blok"));
+		a.AddTransition("Base.blok", "Base.Idle", x => !x.GetBool("blok"));
+		a.AddTransition("Base.Idle", "Base.roll", x => Alive(x) && x.GetFloat("vniz") > 0.5f);
+		a.AddTransition("Base.Idle", "Base.flip", x => Alive(x) && x.GetFloat("vniz") < -0.5f);
 	}
 }

@@ -56,5 +56,7 @@ public static class Options
 		Viborpers.rejim = Mode;
 		Viborpers_Lite.rejim = Mode;
 		Viborpers.Difficult = Difficulty;
+		SystemLanguage l = Application.systemLanguage;
+		Quality_Control.lang = l == SystemLanguage.Russian || l == SystemLanguage.Ukrainian || l == SystemLanguage.Belarusian ? 0 : 1;
 	}
 }

@@ -1,5 +1,12 @@
 using UnityEngine;
 
+/// <summary>
+/// What reaches this fighter. bone_dist is the distance across the floor from the opponent's
+/// live striking limb (its objects tagged "hit") to this fighter, large when none is live;
+/// hitState holds while such a limb reaches this fighter. NeUdar holds while this fighter blocks
+/// (state tag "blok") and PodnojkaStateOp while the opponent sweeps ("s ponojki" states). Each
+/// new hit costs 10 "hp" unless blocked, and is told to this fighter's scripts with Ill.
+/// </summary>
 public class salterfalls : MonoBehaviour {
 
 	public static bool ruki;
@@ -8,4 +15,42 @@ public class salterfalls : MonoBehaviour {
 	public bool PodnojkaStateOp;
 	public bool NeUdar;
 	public float bone_dist;
+
+	// How far from this fighter a striking limb reaches it.
+	const float reach = 0.5f;
+
+	Animator anim;
+	Animator animop;
+
+	void Start () {
+		anim = GetComponent<Animator>();
+		if (anim.name == "player1"){
+			animop = GameObject.Find("player2").GetComponent<Animator>();
+		}
+		else{
+			animop = GameObject.Find("player1").GetComponent<Animator>();
+		}
+	}
+
+	void Update () {
+		AnimatorStateInfo stateop = animop.GetCurrentAnimatorStateInfo(0);
+		NeUdar = anim.GetCurrentAnimatorStateInfo(0).IsTag("blok");
+		PodnojkaStateOp = stateop.IsName("Base.s ponojki") || stateop.IsName("Base.s ponojki2") || stateop.IsName("Base.s ponojki3") || stateop.IsName("Base.s ponojki-l");
+		bone_dist = Mathf.Infinity;
+		foreach (GameObject hit in GameObject.FindGameObjectsWithTag("hit")){
+			if (hit.transform.IsChildOf(animop.transform)){
+				Vector3 d = hit.transform.position - transform.position;
+				d.y = 0;
+				bone_dist = Mathf.Min(bone_dist, d.magnitude);
+			}
+		}
+		bool hit2 = bone_dist <= reach;
+		if (hit2 && !hitState){
+			if (!NeUdar){
+				anim.SetFloat("hp", Mathf.Max(0, anim.GetFloat("hp") - 10));
+			}
+			SendMessage("Ill", SendMessageOptions.DontRequireReceiver);
+		}
+		hitState = hit2;
+	}
 }

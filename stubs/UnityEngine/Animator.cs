@@ -49,6 +49,7 @@ namespace UnityEngine
             public string name, tag;
             public bool loop;
             public float length;
+            public Func<Animator, Vector3> motion;
         }
 
         class Rule
@@ -72,12 +73,15 @@ namespace UnityEngine
 
         public Quaternion rootRotation { get { return transform.rotation; } set { transform.rotation = value; } }
 
-        /// <summary>Host: adds a state as the controller asset defines it; the first is the default.</summary>
-        public void AddState(string fullName, string tag = "", bool loop = false, float length = 1f)
+        /// <summary>
+        /// Host: adds a state as the controller asset defines it; the first is the default. Motion is
+        /// the root motion of its clip: the velocity, in the object's own axes, it moves the object by.
+        /// </summary>
+        public void AddState(string fullName, string tag = "", bool loop = false, float length = 1f, Func<Animator, Vector3> motion = null)
         {
             State s = Find(fullName);
             if (s == null) { s = new State { name = fullName }; states.Add(s); }
-            s.tag = tag; s.loop = loop; s.length = length;
+            s.tag = tag; s.loop = loop; s.length = length; s.motion = motion;
             if (current == null) current = s;
         }
 
@@ -188,6 +192,7 @@ namespace UnityEngine
             State cur = Current;
             float before = time / cur.length;
             time += dt;
+            if (cur.motion != null) transform.position += transform.rotation * cur.motion(this) * dt;
             if (next != null)
             {
                 nextTime += dt;

@@ -154,6 +154,8 @@ namespace UnityEngine
 
         public void SendMessage(string method) { SendMessage(method, null, true); }
         public void SendMessage(string method, object value) { SendMessage(method, value, true); }
+        public void SendMessage(string method, SendMessageOptions options) { SendMessage(method, null, options == SendMessageOptions.RequireReceiver); }
+        public void SendMessage(string method, object value, SendMessageOptions options) { SendMessage(method, value, options == SendMessageOptions.RequireReceiver); }
 
         internal void SendMessage(string method, object value, bool requireReceiver)
         {
@@ -192,6 +194,8 @@ namespace UnityEngine
         }
     }
 
+    public enum SendMessageOptions { RequireReceiver, DontRequireReceiver }
+
     public class Component : Object
     {
         internal bool awoken, started;
@@ -207,6 +211,7 @@ namespace UnityEngine
         public T GetComponentInChildren<T>() where T : class { return gameObject.GetComponentInChildren<T>(); }
         public void SendMessage(string method) { gameObject.SendMessage(method); }
         public void SendMessage(string method, object value) { gameObject.SendMessage(method, value); }
+        public void SendMessage(string method, SendMessageOptions options) { gameObject.SendMessage(method, options); }
         public void BroadcastMessage(string method, object value = null) { gameObject.BroadcastMessage(method, value); }
 
         public Renderer renderer { get { return gameObject.renderer; } }
