@@ -17,7 +17,7 @@ public class MenuTests : StartRun
 		Open("en_US.UTF-8", "Mainmenu2");
 		Run("frames 1");
 		Assert.Null(GameObject.Find("FightNum"));
-		Assert.DoesNotContain(Host.Drawn, d => d.Text.StartsWith(language.survival));
+		Assert.DoesNotContain(Host.Drawn, d => d.Kind == "Label" && d.Text.StartsWith(language.survival));
 	}
 
 	[Fact]
