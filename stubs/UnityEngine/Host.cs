@@ -80,6 +80,16 @@ namespace UnityEngine
             PlayerPrefs.Load();
         }
 
+        /// <summary>
+        /// Takes an object and its children out of the scene, as a prefab asset that Instantiate
+        /// copies: it is not found, updated or destroyed by level loads.
+        /// </summary>
+        public static GameObject Prefab(GameObject go)
+        {
+            foreach (Transform t in go.transform.Walk()) objects.Remove(t.gameObject);
+            return go;
+        }
+
         /// <summary>Opens a scene as the player does at launch, without OnLevelWasLoaded.</summary>
         public static void Start(int level) { Load(level, false); }
 

@@ -111,9 +111,27 @@ namespace UnityEngine
         {
             Component c = (Component)Activator.CreateInstance(t);
             c.gameObject = this;
+            Serialized(c);
             components.Add(c);
             if (!Host.building && activeInHierarchy) Host.Awake(c);
             return c;
+        }
+
+        /// <summary>
+        /// Gives a new script what Unity's serialization gives it before Awake: an empty string,
+        /// list, array or serializable object in each public field left null.
+        /// </summary>
+        static void Serialized(Component c)
+        {
+            foreach (FieldInfo f in c.GetType().GetFields(BindingFlags.Instance | BindingFlags.Public))
+            {
+                Type t = f.FieldType;
+                if (f.GetValue(c) != null || typeof(Object).IsAssignableFrom(t)) continue;
+                if (t == typeof(string)) f.SetValue(c, "");
+                else if (t.IsArray) f.SetValue(c, Array.CreateInstance(t.GetElementType(), 0));
+                else if (t.IsClass && (t.IsSerializable || t == typeof(GUIStyle) || t.IsGenericType) && t.GetConstructor(Type.EmptyTypes) != null)
+                    f.SetValue(c, Activator.CreateInstance(t));
+            }
         }
 
         // Accessors of Unity 4: the first component of each kind.
