@@ -29,6 +29,29 @@ public class serialize : MonoBehaviour
 		curstate = anim.GetCurrentAnimatorStateInfo(0).nameHash;
 		pos = transform.position;
 	}
+
+	void Update ()
+	{
+		// The clock runs from a call's button until a call arrives; ping keeps the time it took.
+		if (!stop)
+			time += Time.deltaTime;
+	}
+
+	[RPC]
+	void inter ()
+	{
+		stop = true;
+		ping = time;
+		print("inter " + ping);
+	}
+
+	[RPC]
+	void floot ()
+	{
+		stop = true;
+		ping = time;
+		print("floot " + ping);
+	}
 	 
 	/// <summary>
 	/// Runs on the host only. It spawns one networked ins in group 0 at this object's pose.
@@ -82,7 +105,7 @@ public class serialize : MonoBehaviour
 		
 		if(GUI.Button(new Rect(1000,10,150,50), "bool"))
 		{
-			health += 3;
+			currentHealth += 3;
 		}
 		
 		

@@ -76,6 +76,7 @@ namespace UnityEngine
             objects.Clear(); destroyQueue.Clear(); invokes.Clear(); Log.Clear();
             pendingLevel = -1; fixedBacklog = 0; FrameCount = 0; QuitRequested = false;
             Time.Reset(); Input.Reset(); GUI.Reset(); AudioListener.volume = 1f;
+            Network.Reset();
             Application.loadedLevel = -1; Application.loadedLevelName = "";
             PlayerPrefs.Load();
         }
@@ -87,6 +88,7 @@ namespace UnityEngine
         public static GameObject Prefab(GameObject go)
         {
             foreach (Transform t in go.transform.Walk()) objects.Remove(t.gameObject);
+            Network.prefabs.Add(go);
             return go;
         }
 
