@@ -87,9 +87,37 @@ public class Collapse : MonoBehaviour {
 		 	anim.rootRotation = startrot;
 		state = anim.GetCurrentAnimatorStateInfo(0);
 		bloktime +=Time.deltaTime;
+		time+=Time.deltaTime;
+		catchtime+=Time.deltaTime;
 		
 		if (state.IsTag("low")){
 			zadraltime+=Time.deltaTime;
+		}
+		// A finished grab is handed to the throw script 0.5 s after the snap. A broken one waits
+		// 0.3 s, then plays the break-free pair 90/91; the opponent grabbing or hitting before
+		// the hand-over breaks it too.
+		if (catchtime>=0.5f && pr5){
+			SendMessage("Catch");
+			pr5=false;
+		}
+		if (cancel && catchtime>=0.3f){
+			animop.transform.position = anim.transform.position;
+			anim.SetInteger("catches", 90);
+			animop.SetInteger("catches", 91);
+			catched=true;
+			catched2=true;
+			cancel=false;
+		}else if (pr5 && (animop.GetBool("catch") || animop.GetInteger("hits")>0)){
+			cancel=true;
+			pr5=false;
+		}
+		// The opponent's cancel state restores the colliders and clamp switched off for the grab.
+		if (animop.GetCurrentAnimatorStateInfo(0).IsName("catches.cancel")){
+			anim.SetInteger("catches", 0);
+			animop.SetInteger("catches", 0);
+			anim.collider.enabled=true;
+			animop.collider.enabled=true;
+			playersclam.clamp=true;
 		}
 
 		if (Input.anyKey){
@@ -216,10 +244,26 @@ public class Collapse : MonoBehaviour {
 			}
 		}
 
+		// A grab starts only from catch-fire, with the opponent idle, low or blocking within 1
+		// unit, and no grab already running (catched true).
+		if (state.IsName("catches.catch-fire") && (animop.GetCurrentAnimatorStateInfo(0).IsTag("idle") || animop.GetCurrentAnimatorStateInfo(0).IsTag("low") || animop.GetCurrentAnimatorStateInfo(0).IsTag("blok"))
+		    && Vector3.Distance(anim.transform.position, animop.transform.position)<=1 && catched){
+			anim.collider.enabled=false;
+			animop.collider.enabled=false;
+			playersclam.clamp=false;
+			catched=false;
+			InvokeRepeating("catches", 0, 0.03f);
+			time=0;
+		}
+		// Only player1 sets catch, from R or both right pads.
+		anim.SetBool("catch", (Input.GetKey(KeyCode.R) || sensupravruki.right && sensupravnogi.right) && name=="player1");
 		if (state.IsTag("low") && zadraltime>=Vremya_dlya_zadral){
 			anim.SetBool("zadral", true);
 		}else{
 			anim.SetBool("zadral", false);
+		}
+		if (anim.GetAnimatorTransitionInfo(0).IsUserName("off")){
+			zadraltime=0;
 		}
 	}
 	void LateUpdate(){

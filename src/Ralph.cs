@@ -106,6 +106,37 @@ public class Ralph : MonoBehaviour {
 			zadraltime += Time.deltaTime;
 		}	
 		catchtime +=Time.deltaTime;
+		// A finished grab is handed to the throw script 0.5 s after the snap. A broken one waits
+		// 0.3 s, then plays the break-free pair 90/91; the opponent grabbing or hitting before
+		// the hand-over breaks it too.
+		if(catchtime>=0.5f && pr5)
+		{
+			SendMessage("Catch");
+			pr5 = false;
+		}
+		if(cancel && catchtime>=0.3f)
+		{
+			animop.transform.position = anim.transform.position;
+			anim.SetInteger("catches", 90);
+			animop.SetInteger("catches", 91);
+			catched = true;
+			catched2 = true;
+			cancel = false;
+		}
+		else if(pr5 && (animop.GetBool("catch") || animop.GetInteger("hits")>0))
+		{
+			cancel = true;
+			pr5 = false;
+		}
+		// The opponent's cancel state restores the colliders and clamp switched off for the grab.
+		if(animop.GetCurrentAnimatorStateInfo(0).IsName("catches.cancel"))
+		{
+			anim.SetInteger("catches", 0);
+			animop.SetInteger("catches", 0);
+			anim.collider.enabled = true;
+			animop.collider.enabled = true;
+			playersclam.clamp = true;
+		}
 		// Speed eases toward 1.1 in "13"-tagged states and back to 1 elsewhere, about 5% per frame
 		// at 60 fps.
 		if(!state.IsTag("13"))
