@@ -236,6 +236,14 @@ void Update ()
 			};
 		};
 	};
+	// The opponent's cancel state ends a broken grab: the colliders and clamping come back.
+	if(animop.GetCurrentAnimatorStateInfo(0).IsName("catches.cancel")){
+		anim.SetInteger("catches", 0);
+		animop.SetInteger("catches", 0);
+		anim.collider.enabled = true;
+		animop.collider.enabled = true;
+		playersclam.clamp = true;
+	}
 
 //управление играком 1 при мультиплеере и без
 	if(((name == "player1") && !Network.isClient) || ( Network.isClient && (name == "player2"))){

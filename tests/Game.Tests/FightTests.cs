@@ -1,0 +1,174 @@
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+/// <summary>The fight jobs, tried through the arena as the example builds it.</summary>
+public class FightTests
+{
+	internal static Animator P1 { get { return GameObject.Find("player1").GetComponent<Animator>(); } }
+	internal static Animator P2 { get { return GameObject.Find("player2").GetComponent<Animator>(); } }
+
+	/// <summary>Opens the arena with these options (player2 a fighter without input or intro by default).</summary>
+	internal static void Open(params string[] args)
+	{
+		Host.Output = null;
+		Program.Setup(new[] { "Fight", "--seed", "3", "--p2", "Edmond", "--p2catch", "MartinCatch" }.Concat(args).ToArray());
+	}
+
+	/// <summary>Runs frames until the intros are over and the fight has begun.</summary>
+	internal static void Fight()
+	{
+		for (int i = 0; i < 2000 && cutscenes.poryadok <= 5; i++) Host.Frame();
+		Assert.Equal(6, cutscenes.poryadok);
+	}
+
+	/// <summary>Puts the fighters this far apart about the centre.</summary>
+	internal static void Apart(float gap)
+	{
+		P1.transform.position = new Vector3(-gap / 2, 0, 0);
+		P2.transform.position = new Vector3(gap / 2, 0, 0);
+	}
+
+	internal static void Press(KeyCode key)
+	{
+		Host.KeyDown(key);
+		Host.Frame();
+		Host.KeyUp(key);
+	}
+
+	internal static bool Played(string fighter, string state) { return Host.Log.Contains(fighter + " plays " + state); }
+
+	/// <summary>The tag of the hit object at a bone of a fighter.</summary>
+	internal static string Limb(string fighter, string bone)
+	{
+		return Host.Objects.First(o => o.name == "hit" && o.transform.parent.name == bone && o.transform.root.name == fighter).tag;
+	}
+
+	[Theory]
+	[InlineData("Martin")]
+	[InlineData("LeeWay")]
+	[InlineData("Jeff")]
+	[InlineData("salterupr")]
+	[InlineData("Collapse")]
+	[InlineData("Edmond")]
+	[InlineData("Valter")]
+	[InlineData("Ralph")]
+	[InlineData("Appolon")]
+	public void ControllerTurnsKeysIntoParametersArmsItsLimbAndSetsTheGuardSide(string controller)
+	{
+		Open("--p1", controller, "--p1catch", "MartinCatch");
+		Fight();
+		Host.KeyDown(KeyCode.D);
+		Host.Frames(10);
+		Host.KeyUp(KeyCode.D);
+		Assert.True(P1.GetFloat("vperedfl") > 0.6f);
+		Host.Frames(60);
+		Press(KeyCode.H);
+		Host.Frame();
+		Assert.Equal(3, P1.GetInteger("hits2"));
+		Host.Frames(20);
+		Assert.Equal("Base.perednee-hit", P1.CurrentState);
+		Assert.Equal("hit", Limb("player1", "Bip01 L Foot"));
+		Assert.Equal("empty", Limb("player1", "Bip01 R Hand"));
+		Assert.True(P2.GetBool("top") && !P2.GetBool("left") && !P2.GetBool("front"));
+		Host.Frames(40);
+		Assert.Equal(0, P1.GetInteger("hits2"));
+		Assert.Equal("empty", Limb("player1", "Bip01 L Foot"));
+		Press(KeyCode.Y);
+		Host.Frames(20);
+		Assert.Equal("Base.jab-right-v2", P1.CurrentState);
+		Assert.Equal("hit", Limb("player1", "Bip01 R Hand"));
+	}
+
+	[Theory]
+	[InlineData("Martin")]
+	[InlineData("Edmond")]
+	[InlineData("Jeff")]
+	[InlineData("Valter")]
+	[InlineData("salterupr")]
+	public void GrabFromCatchFireEndsInCatchOrIsBrokenInto90And91(string controller)
+	{
+		Open("--p1", controller, "--p1catch", "capocatch");
+		Fight();
+		Apart(0.8f);
+		Press(KeyCode.R);
+		Host.Frames(10);
+		Assert.True(Played("player1", "catches.catch-fire") && Played("player1", "catches.c2") && Played("player2", "catches.c3"));
+		Assert.False(P1.collider.enabled || P2.collider.enabled || playersclam.clamp);
+		Host.Frames(70);
+		Assert.True(Played("player2", "catches.c13") || Played("player2", "catches.c39"), "the throw script got Catch");
+		Host.Frames(240);
+		Assert.True(P1.collider.enabled && P2.collider.enabled && playersclam.clamp);
+
+		Apart(0.8f);
+		Press(KeyCode.R);
+		Host.Frames(10);
+		P2.SetInteger("hits", 1);
+		Host.Frames(25);
+		Assert.Equal(90, P1.GetInteger("catches"));
+		Assert.Equal(91, P2.GetInteger("catches"));
+		Host.Frames(10);
+		Assert.True(Played("player2", "catches.cancel"));
+		Assert.True(P1.collider.enabled && P2.collider.enabled && playersclam.clamp);
+		Assert.Equal(0, P1.GetInteger("catches"));
+	}
+
+	[Theory]
+	[InlineData("brcatch", 45, 4, 5, 16, 17, 61, 100)]
+	[InlineData("capocatch", 46, 12, 13, 38, 39, 62, 100)]
+	[InlineData("cyruscatch", 48, 28, 29, 40, 41, 64, 100)]
+	[InlineData("mentcatch", 53, 6, 7, 10, 11, 59, 60)]
+	[InlineData("muaycatch", 50, 18, 19, 36, 37, 67, 101)]
+	[InlineData("saltcatch", 44, 30, 31, 42, 43, 54, 100)]
+	[InlineData("securcatch", 52, 8, 9, 32, 33, 65, 66)]
+	[InlineData("soldcatch", 51, 26, 27, 34, 35, 57, 58)]
+	[InlineData("teckcatch", 49, 14, 15, 22, 23, 63, 100)]
+	[InlineData("undercatch", 47, 20, 21, 24, 25, 55, 56)]
+	public void ThrowScriptPlaysItsIntroOnStarItsTwoThrowsOnCatchAndItsVictoryOnWin(string script, int intro, int a1, int b1, int a2, int b2, int win, int lose)
+	{
+		Open("--p1", "Edmond", "--p1catch", script);
+		Host.Frames(10);
+		Assert.True(Played("player1", "catches.c" + intro));
+		Assert.Equal(0, cutscenes.poryadok);
+		Fight();
+		int[][] throws = { new[] { a1, b1 }, new[] { a2, b2 } };
+		for (int rnd = 1; rnd <= 2; rnd++)
+		{
+			Apart(0.3f);
+			cutscenes.rnd = rnd;
+			P1.SendMessage("Catch");
+			Host.Frames(20);
+			Assert.True(Played("player1", "catches.c" + throws[rnd - 1][0]) && Played("player2", "catches.c" + throws[rnd - 1][1]), script + " throw " + rnd);
+			Assert.Equal(P1.transform.position, GameObject.Find("centre").transform.position);
+			Host.Frames(200);
+			Assert.True(P1.collider.enabled && P2.collider.enabled && playersclam.clamp, script + " throw " + rnd + " over");
+		}
+		Press(KeyCode.F4);
+		Host.Frames(20);
+		Assert.Equal(1, gamemanage.win);
+		Assert.True(Played("player1", "catches.c" + win) && Played("player2", "catches.c" + lose));
+	}
+
+	[Fact]
+	public void MartinCatchThrowsOverTheShoulderOnMinus()
+	{
+		Open("--p1", "Martin", "--p1catch", "MartinCatch");
+		Fight();
+		Apart(1.5f);
+		Press(KeyCode.Minus);
+		Host.Frames(10);
+		Assert.True(Played("player2", "catches.catch[plechi-blansh]-salt2"));
+		Assert.False(P1.collider.enabled || P2.collider.enabled || playersclam.clamp);
+		Host.Frames(20);
+		Assert.True(Vector3.Distance(P1.GetBoneTransform(HumanBodyBones.LeftFoot).position, P2.GetBoneTransform(HumanBodyBones.Head).position) < 0.1f);
+		Host.Frames(80);
+		Assert.True(Played("player1", "Base.zadnee-na stoyku"));
+		Assert.True(P1.collider.enabled && P2.collider.enabled && playersclam.clamp);
+
+		Host.Frames(60);
+		Apart(3f);
+		Press(KeyCode.Minus);
+		Host.Frames(10);
+		Assert.True(Played("player1", "Base.change-step2"));
+	}
+}
