@@ -252,8 +252,10 @@ public static class Arena
 		a.AddTransition(null, "pack.DIE", x => !Alive(x) && !Caught(x));
 		a.AddTransition("pack.DIE", "Base.Idle", x => Alive(x) && x.GetBool("vstaet"));
 		a.AddTransition(null, "catches.catch-fire", x => Alive(x) && x.GetBool("catch") && !Caught(x));
+		// An attack follows another only after the other's hit window.
 		foreach (Attack at in attacks)
-			a.AddTransition(null, at.state, x => Alive(x) && !Caught(x) && x.GetInteger(at.param) == at.value, 0.1f, at.param == "combo" ? "combo1" : "");
+			a.AddTransition(null, at.state, x => Alive(x) && !Caught(x) && (Norm(x) >= 0.7f || !x.GetCurrentAnimatorStateInfo(0).IsTag("")) && x.GetInteger(at.param) == at.value,
+				0.1f, at.param == "combo" ? "combo1" : "");
 		foreach (string s in attacks.Select(at => at.state).Distinct().Concat(new[] { "Base.zadnee-na stoyku", "Base.change-step2" }))
 			a.AddTransition(s, "Base.Idle", x => Norm(x) >= 0.9f, 0.2f, "off");
 		a.AddTransition("Base.Idle", "Base.blok", x => Alive(x) && x.GetBool("blok"));

@@ -2,8 +2,9 @@ using UnityEngine;
 
 /// <summary>
 /// The fight camera on the MainCamera. The camera stands where the stand stnd2 stands and looks
-/// where it looks. While Enabled the stand moves with the fight; Reset puts it back on the
-/// default shot, ChangeState moves to the next shot, and message(power) shakes the camera.
+/// where it looks. While Enabled the stand moves with the fight, and Reset brings it back onto
+/// the shot; ChangeState moves on to the next of three shots, and message(power) shakes the
+/// camera by up to that much, dying away in power seconds.
 /// </summary>
 public class CCamera : MonoBehaviour {
 
@@ -46,13 +47,13 @@ public class CCamera : MonoBehaviour {
 	void LateUpdate () {
 		Vector3 now = Middle();
 		if (Enabled){
+			stnd2.position += now - middle;
+			// Reset eases the stand back onto the shot, looking at the fight, and ends there.
 			if (Reset){
-				stnd2.position = now + shots[state];
-				stnd2.LookAt(now);
-				Reset = false;
-			}
-			else{
-				stnd2.position += now - middle;
+				Vector3 shot = now + shots[state];
+				stnd2.position = Vector3.Lerp(stnd2.position, shot, Time.deltaTime * 5);
+				stnd2.rotation = Quaternion.Slerp(stnd2.rotation, Quaternion.LookRotation(now - stnd2.position), Time.deltaTime * 5);
+				Reset = Vector3.Distance(stnd2.position, shot) > 0.01f;
 			}
 		}
 		middle = now;

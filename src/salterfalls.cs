@@ -16,8 +16,8 @@ public class salterfalls : MonoBehaviour {
 	public bool NeUdar;
 	public float bone_dist;
 
-	// How far from this fighter a striking limb reaches it.
-	const float reach = 0.5f;
+	// How far a live limb strikes out from where it is.
+	const float reach = 1.4f;
 
 	Animator anim;
 	Animator animop;

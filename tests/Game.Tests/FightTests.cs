@@ -171,4 +171,72 @@ public class FightTests
 		Host.Frames(10);
 		Assert.True(Played("player1", "Base.change-step2"));
 	}
+
+	[Fact]
+	public void MultiAnimInfoArmsTheLimbInItsHitWindowAndTakesQueuedComboSteps()
+	{
+		Open("--p1", "LeeWay", "--p1catch", "MartinCatch");
+		Fight();
+		Press(KeyCode.H);
+		Host.Frames(12);
+		Assert.Equal("Base.perednee-hit", P1.CurrentState);
+		Assert.Equal("empty", Limb("player1", "Bip01 L Foot"));
+		Host.Frames(8);
+		Assert.Equal("hit", Limb("player1", "Bip01 L Foot"));
+		Assert.True(P2.GetBool("top"));
+		Assert.NotNull(P1.GetComponent<MultiAnimInfo>().Konech);
+		Host.Frames(12);
+		Assert.Equal("empty", Limb("player1", "Bip01 L Foot"));
+
+		// A kick takes no queued step: J during it is dropped when Idle comes next.
+		Press(KeyCode.J);
+		Host.Frames(40);
+		Assert.False(Played("player1", "Base.lej-hit"));
+		Assert.Contains("Base.perednee-hit", Host.Log);
+		// A jab chains the next queued hit without going back to Idle.
+		Host.Frames(20);
+		Press(KeyCode.U);
+		Host.Frames(10);
+		Press(KeyCode.Y);
+		Host.Frames(25);
+		string[] plays = Host.Log.Where(l => l.StartsWith("player1 plays")).Reverse().Take(2).ToArray();
+		Assert.Equal(new[] { "player1 plays Base.jab-right-v2", "player1 plays Base.jab-left-v2" }, plays);
+	}
+
+	[Fact]
+	public void RendEndsAOneShotStateInIdleAndDetectNormilizedNamesTheEndingAttack()
+	{
+		Open("--p1", "Edmond", "--p1catch", "MartinCatch");
+		Fight();
+		// MultiAnimInfo leaves Ulet states on their last frame; REND does not.
+		P1.AddState("Base.ulet", "Ulet", false, 1f);
+		P1.Play("Base.ulet");
+		Host.Frames(57);
+		Assert.Equal("Base.ulet", P1.CurrentState);
+		Host.Frames(20);
+		Assert.Equal("Base.Idle", P1.CurrentState);
+
+		P1.SetInteger("hits2", 3);
+		Host.Frames(38);
+		Assert.DoesNotContain("Base.perednee-hit", Host.Log);
+		Host.Frames(10);
+		Assert.Contains("Base.perednee-hit", Host.Log);
+	}
+
+	[Theory]
+	[InlineData("AI", 2)]
+	[InlineData("AppoAI", 2)]
+	[InlineData("MartinAI", 1)]
+	[InlineData("MartinAI", 2)]
+	[InlineData("MartinAI", 3)]
+	public void ComputerOpponentComesInAndLandsHits(string ai, int difficulty)
+	{
+		Open("--p1", "Edmond", "--p1catch", "MartinCatch", "--p2", ai, "--difficulty", difficulty.ToString());
+		Fight();
+		float start = Vector3.Distance(P1.transform.position, P2.transform.position);
+		for (int i = 0; i < 1800 && P1.GetFloat("hp") == 100; i++) Host.Frame();
+		Assert.True(P1.GetFloat("hp") < 100);
+		Assert.True(Vector3.Distance(P1.transform.position, P2.transform.position) < start);
+		Assert.Contains(Host.Log, l => l.StartsWith("player2 plays Base.") && new[] { "jab", "hit", "backstab", "ponojki", "kick", "teck" }.Any(l.Contains));
+	}
 }
