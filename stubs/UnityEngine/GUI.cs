@@ -102,7 +102,8 @@ namespace UnityEngine
         /// <summary>Draws the window and its controls, which stand relative to it.</summary>
         public static Rect Window(int id, Rect r, WindowFunction func, string title, GUIStyle style)
         {
-            Record("Window", title, r);
+            // The window itself takes no click; its controls do.
+            frame.Add(new GUIItem { Kind = "Window", Text = title ?? "", Rect = new Rect(r.x + offset.x, r.y + offset.y, r.width, r.height) });
             Vector2 outer = offset;
             offset = new Vector2(outer.x + r.x, outer.y + r.y);
             try { func(id); }

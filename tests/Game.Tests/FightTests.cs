@@ -36,6 +36,20 @@ public class FightTests
 		Host.KeyUp(key);
 	}
 
+	/// <summary>Clicks the GUI control that reads this text; the pause button reads nothing.</summary>
+	internal static void Click(string text)
+	{
+		GUIItem item = Host.Drawn.Last(i => i.Text == text);
+		Host.Click(item.Rect.x + item.Rect.width / 2, item.Rect.y + item.Rect.height / 2);
+		Host.Frame();
+	}
+
+	/// <summary>Runs frames until the fade has cleared and the pause button is drawn.</summary>
+	internal static void Menu()
+	{
+		for (int i = 0; i < 200 && !Host.Drawn.Any(d => d.Kind == "Button" && d.Text == ""); i++) Host.Frame();
+	}
+
 	internal static bool Played(string fighter, string state) { return Host.Log.Contains(fighter + " plays " + state); }
 
 	/// <summary>The tag of the hit object at a bone of a fighter.</summary>
@@ -238,5 +252,106 @@ public class FightTests
 		Assert.True(P1.GetFloat("hp") < 100);
 		Assert.True(Vector3.Distance(P1.transform.position, P2.transform.position) < start);
 		Assert.Contains(Host.Log, l => l.StartsWith("player2 plays Base.") && new[] { "jab", "hit", "backstab", "ponojki", "kick", "teck" }.Any(l.Contains));
+	}
+
+	[Fact]
+	public void CamEffectForTagCutsCloserOnAHitAndEasesBackWhenIdle()
+	{
+		Open("--p1", "LeeWay", "--p1catch", "MartinCatch");
+		Fight();
+		Vector3 first = CCamera.stnd2.position;
+		Host.Frames(150);
+		Press(KeyCode.Space);
+		Host.Frames(120);
+		Vector3 shot = CCamera.stnd2.position;
+		Assert.True(Vector3.Distance(first, shot) > 0.5f, "a key changed the shot");
+		Press(KeyCode.H);
+		Host.Frames(24);
+		Transform c = GameObject.Find("player1/cameras").transform;
+		Vector3[] close = { c.Find("cammiddle1").position, (c.Find("camdown1").position + c.Find("cammiddle1").position) / 2, c.Find("camclose1").position };
+		Assert.Contains(close, p => p == CCamera.stnd2.position);
+		Host.Frames(90);
+		Assert.True(Vector3.Distance(shot, CCamera.stnd2.position) < 0.05f);
+		Assert.Equal(CCamera.stnd2.position, Camera.main.transform.position);
+
+		Press(KeyCode.F4);
+		Host.Frames(5);
+		Vector3 head = P2.GetBoneTransform(HumanBodyBones.Head).position - CCamera.stnd2.position;
+		Assert.True(Vector3.Dot(CCamera.stnd2.forward, head.normalized) > 0.99f);
+	}
+
+	[Fact]
+	public void PauseMenuPausesResumesAndQuitsToTheMainMenuThroughTheFade()
+	{
+		Open("--p1", "Edmond", "--p1catch", "MartinCatch");
+		Fight();
+		Menu();
+		Click("");
+		Assert.Equal(0.001f, Time.timeScale);
+		Assert.Contains(Host.Drawn, d => d.Kind == "Window" && d.Text == language.gamemenu);
+		Click(language.resume);
+		Host.Frame();
+		Assert.Equal(1f, Time.timeScale);
+		Assert.DoesNotContain(Host.Drawn, d => d.Kind == "Window");
+		Click("");
+		Click(language.quit);
+		Assert.DoesNotContain("Level loaded: 1 Mainmenu2", Host.Log);
+		Host.Frames(60);
+		Assert.Contains("Level loaded: 1 Mainmenu2", Host.Log);
+		Assert.True(DisplayEF.Zatemnenie() > 0.5f);
+		Assert.Equal(1f, Time.timeScale);
+	}
+
+	[Theory]
+	[InlineData("", "Rematch", 0)]
+	[InlineData("arcad", "Next", 0)]
+	[InlineData("surv", "Rematch", 1)]
+	public void F4EndsTheFightAndTheMenuOffersRematchOrNextWithTheSurvivalScore(string mode, string button, int score)
+	{
+		Open("--p1", "Edmond", "--p1catch", "MartinCatch", "--mode", mode);
+		Fight();
+		Menu();
+		Press(KeyCode.F4);
+		Host.Frames(80);
+		Assert.Equal(1, gamemanage.win);
+		Assert.Contains(Host.Drawn, d => d.Kind == "Window" && d.Text == (mode == "surv" ? language.score + score : language.gamemenu));
+		Click(button == "Next" ? language.next : language.rematch);
+		Host.Frame();
+		Assert.Equal(0, cutscenes.poryadok);
+		Assert.False(gamemanage.Lock);
+		Assert.Equal(button == "Next" ? 1 : 2, Host.Log.Count(l => l.StartsWith("Level loaded")));
+		Assert.Equal(button == "Next", ArcadeManager.GooFromMenu && ArcadeManager.poryadok == 1);
+	}
+
+	[Fact]
+	public void LiteMenuShowsAnAdWhenItOpensAtTheEndOfTheFight()
+	{
+		Open("--p1", "Edmond", "--p1catch", "MartinCatch", "--lite");
+		Fight();
+		Menu();
+		Click("");
+		Assert.Contains(Host.Drawn, d => d.Kind == "Window");
+		Click(language.resume);
+		Assert.DoesNotContain("Video ad shown", Host.Log);
+		Press(KeyCode.F4);
+		Host.Frames(80);
+		Assert.Contains("Video ad shown", Host.Log);
+		Assert.Contains(Host.Drawn, d => d.Text == language.rematch);
+	}
+
+	[Fact]
+	public void AdmobServicePutsTheBannerAtTheBottomOnceTheFightBegins()
+	{
+		Open("--p1", "Edmond", "--p1catch", "capocatch");
+		GameObject ad = new GameObject("AdmobService");
+		ad.AddComponent<AndroidAdMobBanner>();
+		ad.AddComponent<AdmobService>().Banner = ad.GetComponent<AndroidAdMobBanner>();
+		Program.Run("load Fight");
+		Host.Frames(300);
+		Assert.False(Host.Log.Last(l => l.StartsWith("Ad banner")).Contains("LowerCenter") && Host.Log.Last(l => l.StartsWith("Ad banner")).StartsWith("Ad banner shown"));
+		Fight();
+		Host.Frames(40);
+		string banner = Host.Log.Last(l => l.StartsWith("Ad banner"));
+		Assert.True(banner == "Ad banner moved to LowerCenter" || banner == "Ad banner shown at LowerCenter", banner);
 	}
 }
