@@ -257,7 +257,7 @@ public static class Arena
 			a.AddTransition(null, at.state, x => Alive(x) && !Caught(x) && (Norm(x) >= 0.7f || !x.GetCurrentAnimatorStateInfo(0).IsTag("")) && x.GetInteger(at.param) == at.value,
 				0.1f, at.param == "combo" ? "combo1" : "");
 		foreach (string s in attacks.Select(at => at.state).Distinct().Concat(new[] { "Base.zadnee-na stoyku", "Base.change-step2" }))
-			a.AddTransition(s, "Base.Idle", x => Norm(x) >= 0.9f, 0.2f, "off");
+			a.AddTransition(s, "Base.Idle", x => Norm(x) >= 0.9f, 0.08f, "off");
 		a.AddTransition("Base.Idle", "Base.blok", x => Alive(x) && x.GetBool("blok"));
 		a.AddTransition("Base.blok", "Base.Idle", x => !x.GetBool("blok"));
 		a.AddTransition("Base.Idle", "Base.roll", x => Alive(x) && x.GetFloat("vniz") > 0.5f);
