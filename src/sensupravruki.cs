@@ -2,7 +2,8 @@ using UnityEngine;
 
 /// <summary>
 /// The on-screen punch pad, on a GUITexture. A finger coming down on its left or right half sets
-/// left or right for that one frame; its middle fifth is the centre, held for the block.
+/// left or right for that one frame, so a held finger strikes once; its middle fifth is the
+/// centre, held for the block, and strikes nothing.
 /// </summary>
 public class sensupravruki : MonoBehaviour {
 
