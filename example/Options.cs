@@ -13,10 +13,12 @@ public static class Options
 	public static string Mode = "";
 	public static int Difficulty = 2;
 	public static int GraphLevel = 4;
+	/// <summary>"host" or "join": the mult fight's connection, which the main menu would have made.</summary>
+	public static string Net = "";
 
 	public static void Parse(string[] args)
 	{
-		Scene = "0"; Lite = false; NoObb = false; Mode = ""; Difficulty = 2; GraphLevel = 4;
+		Scene = "0"; Lite = false; NoObb = false; Mode = ""; Difficulty = 2; GraphLevel = 4; Net = "";
 		Player1 = "Martin"; Player1Catch = "MartinCatch"; Player2 = "AI"; Player2Catch = "brcatch";
 		Screen.width = 1280; Screen.height = 720; Host.FrameRate = 60; SystemInfo.supportsImageEffects = true;
 		for (int i = 0; i < args.Length; i++)
@@ -42,6 +44,8 @@ public static class Options
 				case "--mode": Mode = args[++i]; break;
 				case "--difficulty": Difficulty = int.Parse(args[++i]); break;
 				case "--graph-level": GraphLevel = int.Parse(args[++i]); break;
+				case "--host": Net = "host"; break;
+				case "--join": Net = "join"; break;
 				default:
 					if (a.StartsWith("--")) throw new ArgumentException("unknown option " + a);
 					Scene = a;
@@ -61,5 +65,8 @@ public static class Options
 		Viborpers.Difficult = Difficulty;
 		SystemLanguage l = Application.systemLanguage;
 		Quality_Control.lang = l == SystemLanguage.Russian || l == SystemLanguage.Ukrainian || l == SystemLanguage.Belarusian ? 0 : 1;
+		// The scripts' port, on this machine.
+		if (Net == "host") Network.InitializeServer(1, 25000);
+		if (Net == "join") Network.Connect("127.0.0.1", 25000);
 	}
 }

@@ -32,7 +32,8 @@ public static class Program
 		Host.Restart(typeof(Quality_Control).Assembly);
 		shown = new List<string>();
 		Options.Apply();
-		Host.Start(Scenes.Index(Options.Scene));
+		// A joining player opens the scene once connected, as the main menu would (see Frames).
+		if (Options.Net != "join" || Network.connections.Length == 0) Host.Start(Scenes.Index(Options.Scene));
 		Host.Print("Scenes: " + string.Join(", ", Host.SceneNames));
 	}
 
@@ -113,6 +114,7 @@ public static class Program
 	{
 		for (int i = 0; i < n && !Host.QuitRequested; i++)
 		{
+			if (Application.loadedLevel < 0 && Network.isClient) Host.Start(Scenes.Index(Options.Scene));
 			Host.Frame();
 			List<string> now = Host.Drawn.Select(d => d.ToString()).ToList();
 			foreach (string gone in shown.Except(now)) Host.Print("- " + gone);

@@ -25,7 +25,7 @@ public class cutscenes : MonoBehaviour {
 	void Update () {
 		rnd = Random.Range(1, 3);
 		if (Viborpers.rejim == "mult"){
-			if (Network.connections.Length == 0){
+			if (Network.connections.Length == 0 && stage < 0){
 				poryadok = -1;
 				return;
 			}
