@@ -20,20 +20,22 @@ public class NetworkTests
 		void OnDisconnectedFromServer(NetworkDisconnection how) { got = how.ToString(); }
 	}
 
-	sealed class Other : IDisposable
+	internal sealed class Other : IDisposable
 	{
 		readonly Process process;
 		readonly List<string> lines = new List<string>();
 
-		public Other()
+		/// <summary>Starts the example with the options given (the network test scene by default).</summary>
+		public Other(params string[] options)
 		{
 			string example = Path.Combine(AppContext.BaseDirectory, "Example.dll");
 			string prefs = Path.Combine(Path.GetTempPath(), "network-test-prefs.txt");
 			ProcessStartInfo start = new ProcessStartInfo(Environment.GetEnvironmentVariable("DOTNET_HOST_PATH") ?? "dotnet")
 			{
-				ArgumentList = { example, "NetworkTest", "--prefs", prefs },
+				ArgumentList = { example, "--prefs", prefs },
 				RedirectStandardInput = true, RedirectStandardOutput = true, UseShellExecute = false,
 			};
+			foreach (string o in options.Length > 0 ? options : new[] { "NetworkTest" }) start.ArgumentList.Add(o);
 			process = Process.Start(start);
 			process.OutputDataReceived += (s, e) => { if (e.Data != null) lock (lines) lines.Add(e.Data); };
 			process.BeginOutputReadLine();
@@ -41,7 +43,7 @@ public class NetworkTests
 		}
 
 		public void Send(string command) { if (!process.HasExited) process.StandardInput.WriteLine(command); }
-		public bool Saw(string text) { lock (lines) return lines.Any(l => l.Contains(text)); }
+		public bool Saw(string text, int times = 1) { lock (lines) return lines.Count(l => l.Contains(text)) >= times; }
 
 		/// <summary>Both players run frames until the condition holds; the test fails after 30 s.</summary>
 		public void Until(Func<bool> done)
