@@ -126,7 +126,9 @@ public static class Arena
 		f.AddComponent<Collider>();
 		f.AddComponent<Rigidbody>().constraints = RigidbodyConstraints.FreezeRotation;
 		f.AddComponent<AudioSource>();
-		f.AddComponent<NetworkView>();
+		NetworkView view = f.AddComponent<NetworkView>();
+		// In a mult fight player2 is the joining player's, as the connection setup would leave it.
+		if (name == "player2" && Viborpers.rejim == "mult") view.GiveTo(1);
 		f.AddComponent<MultiAnimInfo>().animInfo = Table();
 		Script(f, controller, hand, prefabs);
 		Script(f, thrower, hand, prefabs);

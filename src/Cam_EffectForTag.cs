@@ -101,9 +101,9 @@ public class Cam_EffectForTag : MonoBehaviour {
 	
 	void Update () {
 		
-		// Only one instance drives the shared camera: player1 outside mult mode, or in it the
-		// fighter this side drives (scene views are all the server's, so isMine cannot tell).
-		if((name.Equals("player1") && Viborpers.rejim!="mult") || (name.Equals("player2") == Network.isClient && Viborpers.rejim=="mult"))
+		// Only one instance drives the shared camera: player1 outside mult mode, or the locally
+		// owned network view in it.
+		if((name.Equals("player1") && Viborpers.rejim!="mult") || (view.isMine && Viborpers.rejim=="mult"))
 		{
 		
 			if(cutscenes.poryadok>5)
