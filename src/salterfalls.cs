@@ -5,7 +5,8 @@ using UnityEngine;
 /// live striking limb (its objects tagged "hit") to this fighter, large when none is live;
 /// hitState holds while such a limb reaches this fighter. NeUdar holds while this fighter blocks
 /// (state tag "blok") and PodnojkaStateOp while the opponent sweeps ("s ponojki" states). Each
-/// new hit costs 10 "hp" unless blocked, and is told to this fighter's scripts with Ill.
+/// new hit during the fight costs 10 "hp" unless blocked, and is told to this fighter's scripts
+/// with Ill.
 /// </summary>
 public class salterfalls : MonoBehaviour {
 
@@ -46,7 +47,8 @@ public class salterfalls : MonoBehaviour {
 		}
 		bool hit2 = bone_dist <= reach;
 		if (hit2 && !hitState){
-			if (!NeUdar){
+			// Hits cost hp only while the fight is on, not in the intros or after the end.
+			if (!NeUdar && cutscenes.poryadok > 5 && !gamemanage.Lock){
 				anim.SetFloat("hp", Mathf.Max(0, anim.GetFloat("hp") - 10));
 			}
 			SendMessage("Ill", SendMessageOptions.DontRequireReceiver);

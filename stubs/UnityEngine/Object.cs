@@ -129,7 +129,7 @@ namespace UnityEngine
                 if (f.GetValue(c) != null || typeof(Object).IsAssignableFrom(t)) continue;
                 if (t == typeof(string)) f.SetValue(c, "");
                 else if (t.IsArray) f.SetValue(c, Array.CreateInstance(t.GetElementType(), 0));
-                else if (t.IsClass && (t.IsSerializable || t == typeof(GUIStyle) || t.IsGenericType) && t.GetConstructor(Type.EmptyTypes) != null)
+                else if (t.IsClass && (Attribute.IsDefined(t, typeof(SerializableAttribute)) || t == typeof(GUIStyle) || t.IsGenericType) && t.GetConstructor(Type.EmptyTypes) != null)
                     f.SetValue(c, Activator.CreateInstance(t));
             }
         }

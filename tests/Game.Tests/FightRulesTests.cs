@@ -108,6 +108,16 @@ public class FightRulesTests
 		P1.SetInteger("hits2", 6);
 		Host.Frames(10);
 		Assert.True(sf.PodnojkaStateOp);
+
+		// Once the fight is over a hit costs nothing.
+		P2.SetBool("blok", false);
+		Host.Frames(60);
+		gamemanage.Lock = true;
+		P1.SetInteger("hits2", 3);
+		bool reached = false;
+		for (int i = 0; i < 40; i++) { Host.Frame(); reached |= sf.hitState; }
+		Assert.True(reached);
+		Assert.Equal(90f, P2.GetFloat("hp"));
 	}
 
 	[Fact]
