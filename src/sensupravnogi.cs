@@ -16,25 +16,7 @@ public class sensupravnogi : MonoBehaviour {
 	public static bool centre;
 
 	void Update(){
-		attach = false;
-		left = false;
-		right = false;
-		centre = false;
-		Rect r = guiTexture.GetScreenRect();
-		foreach(Touch t in Input.touches){
-			if(t.phase == TouchPhase.Ended || t.phase == TouchPhase.Canceled || !guiTexture.HitTest(t.position))
-				continue;
-			attach = true;
-			float x = (t.position.x - r.x) / r.width;
-			if(x > 0.4f && x < 0.6f){
-				centre = true;
-			}else if(t.phase == TouchPhase.Began){
-				if(x < 0.5f)
-					left = true;
-				else
-					right = true;
-			}
-		}
+		sensupravruki.Read(guiTexture, out attach, out left, out right, out centre);
 		usl = !attach;
 	}
 }

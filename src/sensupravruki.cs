@@ -16,13 +16,19 @@ public class sensupravruki : MonoBehaviour {
 	public static bool centre;
 
 	void Update(){
+		Read(guiTexture, out attach, out left, out right, out centre);
+		usl = !attach;
+	}
+
+	/// <summary>The fingers on a pad this frame; the kick pad reads its own the same way.</summary>
+	internal static void Read(GUITexture pad, out bool attach, out bool left, out bool right, out bool centre){
 		attach = false;
 		left = false;
 		right = false;
 		centre = false;
-		Rect r = guiTexture.GetScreenRect();
+		Rect r = pad.GetScreenRect();
 		foreach(Touch t in Input.touches){
-			if(t.phase == TouchPhase.Ended || t.phase == TouchPhase.Canceled || !guiTexture.HitTest(t.position))
+			if(t.phase == TouchPhase.Ended || t.phase == TouchPhase.Canceled || !pad.HitTest(t.position))
 				continue;
 			attach = true;
 			float x = (t.position.x - r.x) / r.width;
@@ -35,6 +41,5 @@ public class sensupravruki : MonoBehaviour {
 					right = true;
 			}
 		}
-		usl = !attach;
 	}
 }
