@@ -122,7 +122,7 @@ namespace UnityEngine
             foreach (GameObject go in objects.Except(before).ToArray())
                 if (go.transform.parent == null) go.ActivateTree();
             if (notify)
-                foreach (MonoBehaviour mb in Behaviours()) Call(mb, "OnLevelWasLoaded", level, false);
+                foreach (MonoBehaviour mb in Behaviours()) Call(mb, "OnLevelWasLoaded", level);
         }
 
         static void Remove(GameObject go)
@@ -139,7 +139,7 @@ namespace UnityEngine
             if (c.awoken || c.destroyed) return;
             c.awoken = true;
             MonoBehaviour mb = c as MonoBehaviour;
-            if (mb != null) Call(mb, "Awake", null, false);
+            if (mb != null) Call(mb, "Awake", null);
         }
 
         static IEnumerable<MonoBehaviour> Behaviours()
@@ -166,7 +166,7 @@ namespace UnityEngine
             foreach (MonoBehaviour mb in Behaviours().Where(b => !b.started).ToArray())
             {
                 mb.started = true;
-                Call(mb, "Start", null, false);
+                Call(mb, "Start", null);
             }
             fixedBacklog += Time.deltaTime;
             while (fixedBacklog >= Time.fixedDeltaTime && Time.fixedDeltaTime > 0)
@@ -174,18 +174,18 @@ namespace UnityEngine
                 fixedBacklog -= Time.fixedDeltaTime;
                 Time.inFixedStep = true;
                 Time.fixedTime += Time.fixedDeltaTime;
-                foreach (MonoBehaviour mb in Behaviours().Where(b => b.started)) Call(mb, "FixedUpdate", null, false);
+                foreach (MonoBehaviour mb in Behaviours().Where(b => b.started)) Call(mb, "FixedUpdate", null);
                 Time.inFixedStep = false;
             }
-            foreach (MonoBehaviour mb in Behaviours().Where(b => b.started)) Call(mb, "Update", null, false);
+            foreach (MonoBehaviour mb in Behaviours().Where(b => b.started)) Call(mb, "Update", null);
             RunInvokes();
             RunCoroutines();
             foreach (GameObject go in objects.ToArray())
                 if (!go.destroyed && go.activeInHierarchy)
                     foreach (Animator a in go.GetComponents<Animator>()) if (a.enabled) a.Advance(Time.deltaTime);
-            foreach (MonoBehaviour mb in Behaviours().Where(b => b.started)) Call(mb, "LateUpdate", null, false);
+            foreach (MonoBehaviour mb in Behaviours().Where(b => b.started)) Call(mb, "LateUpdate", null);
             GUI.BeginFrame();
-            foreach (MonoBehaviour mb in Behaviours().Where(b => b.started)) Call(mb, "OnGUI", null, false);
+            foreach (MonoBehaviour mb in Behaviours().Where(b => b.started)) Call(mb, "OnGUI", null);
             GUI.EndFrame();
             EndFrame();
             FrameCount++;
@@ -229,7 +229,7 @@ namespace UnityEngine
                 if (inv.rate < 0) invokes.Remove(inv);
                 else inv.time = Time.time + inv.rate;
                 if (inv.owner.enabled && inv.owner.gameObject.activeInHierarchy || inv.rate < 0)
-                    Call(inv.owner, inv.method, null, false);
+                    Call(inv.owner, inv.method, null);
             }
         }
 
@@ -278,7 +278,7 @@ namespace UnityEngine
         }
 
         /// <summary>Calls a script's method by name, as Unity's messages do; false when it has none.</summary>
-        internal static bool Call(MonoBehaviour mb, string name, object arg, bool passArg)
+        internal static bool Call(MonoBehaviour mb, string name, object arg)
         {
             MethodInfo m = Method(mb.GetType(), name);
             if (m == null) return false;
@@ -305,7 +305,7 @@ namespace UnityEngine
         /// <summary>Sends a message to every active script, as the player does for OnApplicationPause.</summary>
         public static void Broadcast(string method, object arg)
         {
-            foreach (MonoBehaviour mb in Behaviours().ToArray()) Call(mb, method, arg, true);
+            foreach (MonoBehaviour mb in Behaviours().ToArray()) Call(mb, method, arg);
         }
 
         /// <summary>The mouse enters the named object's collider.</summary>
@@ -313,7 +313,7 @@ namespace UnityEngine
         {
             GameObject go = GameObject.Find(name);
             if (go == null || go.collider == null) { Print("Nothing to hover at " + name); return; }
-            foreach (MonoBehaviour mb in go.GetComponents<MonoBehaviour>()) Call(mb, "OnMouseEnter", null, false);
+            foreach (MonoBehaviour mb in go.GetComponents<MonoBehaviour>()) Call(mb, "OnMouseEnter", null);
         }
     }
 

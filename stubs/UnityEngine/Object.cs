@@ -179,7 +179,7 @@ namespace UnityEngine
         {
             bool received = false;
             foreach (MonoBehaviour mb in GetComponents<MonoBehaviour>())
-                received |= Host.Call(mb, method, value, true);
+                received |= Host.Call(mb, method, value);
             if (!received && requireReceiver)
                 Debug.LogError("SendMessage " + method + " has no receiver!");
         }
