@@ -77,6 +77,7 @@ public static class Arena
 		manager.AddComponent<gamemanage>();
 		manager.AddComponent<Timer>();
 		manager.AddComponent<playersclam>();
+		manager.AddComponent<ArcadeManager>();
 
 		Effect effect = Scenes.Make("Effect").AddComponent<Effect>();
 		effect.bloodp = Scenes.Make("blood", prefabs);

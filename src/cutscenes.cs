@@ -17,6 +17,11 @@ public class cutscenes : MonoBehaviour {
 	float stagetime;
 	bool scene;
 
+	void Awake () {
+		// Each opening of the arena starts at the intros, whatever the last fight left.
+		poryadok = 0;
+	}
+
 	void Start () {
 		player1 = GameObject.Find("player1");
 		player2 = GameObject.Find("player2");

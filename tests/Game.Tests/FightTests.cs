@@ -317,10 +317,34 @@ public class FightTests
 		Assert.Contains(Host.Drawn, d => d.Kind == "Window" && d.Text == (mode == "surv" ? language.score + score : language.gamemenu));
 		Click(button == "Next" ? language.next : language.rematch);
 		Host.Frame();
-		Assert.Equal(0, cutscenes.poryadok);
+		Assert.Equal(2, Host.Log.Count(l => l.StartsWith("Level loaded")));
+		Assert.Equal(button == "Next" ? 1 : 0, ArcadeManager.poryadok);
+		// The next fight starts afresh and ends with the menu again.
+		Fight();
+		Assert.Equal(100f, P2.GetFloat("hp"));
 		Assert.False(gamemanage.Lock);
-		Assert.Equal(button == "Next" ? 1 : 2, Host.Log.Count(l => l.StartsWith("Level loaded")));
-		Assert.Equal(button == "Next", ArcadeManager.GooFromMenu && ArcadeManager.poryadok == 1);
+		Press(KeyCode.F4);
+		Host.Frames(80);
+		Assert.Contains(Host.Drawn, d => d.Text == (button == "Next" ? language.next : language.rematch));
+	}
+
+	[Fact]
+	public void TheArenaOpenedAgainAfterQuittingAWonFightBeginsWithItsIntros()
+	{
+		Open("--p1", "Edmond", "--p1catch", "MartinCatch");
+		Fight();
+		Menu();
+		Press(KeyCode.F4);
+		Host.Frames(80);
+		Click(language.quit);
+		// The main menu, once its fade has cleared, opens the arena again.
+		Host.Frames(180);
+		Application.LoadLevel("Fight");
+		Host.Frame();
+		Fight();
+		Menu();
+		Click("");
+		Assert.Contains(Host.Drawn, d => d.Text == language.resume);
 	}
 
 	[Fact]
