@@ -226,7 +226,31 @@ public static class Arena
 	/// <summary>The states of the "catches" values: grab 2/3, throws up to 43, intros 44 to 53, victories 54 to 67 and the loser's 100/101, a throw's blow 102, a broken grab 90/91.</summary>
 	static string Catches(int v) { return v == 91 ? "catches.cancel" : "catches.c" + v; }
 
-	static float Length(int v) { return v <= 3 ? 1.2f : v <= 43 ? 3f : v <= 53 ? 5f : v <= 67 || v >= 100 && v <= 101 ? 8f : v == 102 ? 0.3f : 1f; }
+	/// <summary>
+	/// The victories by their "catches" value, with the seconds at which their script ends the scene
+	/// (cyruscatch and brcatch stop time there for the menu).
+	/// </summary>
+	static readonly Dictionary<int, float> victories = new Dictionary<int, float>
+	{
+		{ 54, 7f }, { 55, 7f }, { 57, 10f }, { 59, 10f }, { 61, 13f }, { 62, 10f }, { 63, 7f }, { 64, 9f }, { 65, 13f }, { 67, 17f },
+	};
+
+	/// <summary>The states that follow a throw (by its "catches" value) and that its script waits for to reset the camera.</summary>
+	static readonly Dictionary<int, string> followUps = new Dictionary<int, string>
+	{
+		{ 4, "catches.roll" }, { 16, "catches.roll" }, { 12, "catches.roll" }, { 18, "catches.roll2" }, { 36, "catches.walkback2" },
+		{ 8, "catches.RUUn" }, { 32, "catches.walkback" }, { 26, "catches.vstal2" }, { 14, "catches.iidle" }, { 42, "catches.sprite2" },
+	};
+
+	/// <summary>
+	/// A victory's clip and MultiAnimInfo's fade to Idle (from 0.98, over 0.2 of the clip) are over, and the
+	/// winner out of its "catch" state, just before its script ends the scene.
+	/// </summary>
+	static float Length(int v)
+	{
+		if (victories.ContainsKey(v)) return victories[v] / 1.2f;
+		return v <= 3 ? 1.2f : v <= 43 ? 3f : v <= 53 ? 5f : v <= 67 || v >= 100 && v <= 101 ? 8f : v == 102 ? 0.3f : 1f;
+	}
 
 	/// <summary>The fighters' controller asset: its parameters, states and transitions, in the order it tries them.</summary>
 	static void Controller(Animator a, Animator op)
@@ -247,19 +271,25 @@ public static class Arena
 		int[] catches = Enumerable.Range(2, 66).Concat(new[] { 90, 91, 100, 101, 102 }).ToArray();
 		// The loser's states 100 and 101 hold it down until the next fight.
 		foreach (int v in catches) a.AddState(Catches(v), "catch", v == 100 || v == 101, Length(v));
+		foreach (string s in followUps.Values.Distinct()) a.AddState(s, "catch", false, 1f);
 
 		foreach (int v in catches) a.AddTransition(null, Catches(v), x => x.GetInteger("catches") == v);
+		foreach (var f in followUps) a.AddTransition(Catches(f.Key), f.Value, x => Norm(x) >= 0.9f);
 		a.AddTransition("Base.catch[plechi-blansh]-salt1", "Base.change-step2", x => x.GetInteger("catches") == 180);
 		a.AddTransition("Base.catch[plechi-blansh]-salt1", "Base.zadnee-na stoyku", x => Norm(x) >= 0.95f);
 		a.AddTransition(null, "pack.DIE", x => !Alive(x) && !Caught(x));
 		a.AddTransition("pack.DIE", "Base.Idle", x => Alive(x) && x.GetBool("vstaet"));
 		a.AddTransition(null, "catches.catch-fire", x => Alive(x) && x.GetBool("catch") && !Caught(x));
-		// An attack follows another only after the other's hit window.
+		// An attack follows another only after the other's hit window, and on "hits" only from the jabs
+		// that chain on it: the other attacks go on only on "hits2" or "combo", as the "hits" of the jabs
+		// before them is still set until "off" clears it.
+		string[] others = attacks.Select(at => at.state).Except(attacks.Where(at => at.chain).Select(at => at.state)).ToArray();
 		foreach (Attack at in attacks)
-			a.AddTransition(null, at.state, x => Alive(x) && !Caught(x) && (Norm(x) >= 0.7f || !x.GetCurrentAnimatorStateInfo(0).IsTag("")) && x.GetInteger(at.param) == at.value,
-				0.1f, at.param == "combo" ? "combo1" : "");
+			a.AddTransition(null, at.state, x => Alive(x) && !Caught(x) && (Norm(x) >= 0.7f || !x.GetCurrentAnimatorStateInfo(0).IsTag("")) && x.GetInteger(at.param) == at.value
+				&& (at.param != "hits" || !others.Contains(x.CurrentState)), 0.1f, at.param == "combo" ? "combo1" : "");
+		// The exit ends with the clip, so each attack stays past 0.96 for at least a fixed step.
 		foreach (string s in attacks.Select(at => at.state).Distinct().Concat(new[] { "Base.zadnee-na stoyku", "Base.change-step2" }))
-			a.AddTransition(s, "Base.Idle", x => Norm(x) >= 0.9f, 0.08f, "off");
+			a.AddTransition(s, "Base.Idle", x => Norm(x) >= 0.9f, 0.1f, "off");
 		a.AddTransition("Base.Idle", "Base.blok", x => Alive(x) && x.GetBool("blok"));
 		a.AddTransition("Base.blok", "Base.Idle", x => !x.GetBool("blok"));
 		a.AddTransition("Base.Idle", "Base.roll", x => Alive(x) && x.GetFloat("vniz") > 0.5f);

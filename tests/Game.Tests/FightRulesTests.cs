@@ -30,19 +30,31 @@ public class FightRulesTests
 		Assert.Equal(clock, Timer.time);
 	}
 
-	[Fact]
-	public void ClockWaitsForTheIntrosAndTheMenuWaitsForTheVictory()
+	[Theory]
+	[InlineData("brcatch", 13f)]
+	[InlineData("capocatch", 10f)]
+	[InlineData("cyruscatch", 9f)]
+	[InlineData("mentcatch", 10f)]
+	[InlineData("muaycatch", 17f)]
+	[InlineData("saltcatch", 7f)]
+	[InlineData("securcatch", 13f)]
+	[InlineData("soldcatch", 10f)]
+	[InlineData("teckcatch", 7f)]
+	[InlineData("undercatch", 7f)]
+	public void ClockWaitsForTheIntrosAndTheMenuOpensWhenTheVictoryEnds(string script, float scene)
 	{
-		Open("--p1", "Edmond", "--p1catch", "capocatch");
+		Open("--p1", "Edmond", "--p1catch", script);
 		Host.Frames(300);
 		Assert.Equal(180f, Timer.time);
 		Fight();
 		Press(KeyCode.F4);
 		Host.Frames(120);
-		Assert.True(Played("player1", "catches.c62"));
+		Assert.True(P1.GetCurrentAnimatorStateInfo(0).IsTag("catch"));
 		Assert.DoesNotContain(Host.Drawn, d => d.Kind == "Window");
-		Host.Frames(480);
+		// The scene's seconds from its start, where cyruscatch and brcatch stop time for the menu.
+		Host.Frames((int)(scene * 60) - 100);
 		Assert.Contains(Host.Drawn, d => d.Kind == "Window" && d.Text == language.gamemenu);
+		Assert.Equal("Base.Idle", P1.CurrentState);
 	}
 
 	[Fact]

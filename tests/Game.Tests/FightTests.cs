@@ -154,13 +154,71 @@ public class FightTests
 			Host.Frames(20);
 			Assert.True(Played("player1", "catches.c" + throws[rnd - 1][0]) && Played("player2", "catches.c" + throws[rnd - 1][1]), script + " throw " + rnd);
 			Assert.Equal(P1.transform.position, GameObject.Find("centre").transform.position);
-			Host.Frames(200);
+			Host.Frames(260);
 			Assert.True(P1.collider.enabled && P2.collider.enabled && playersclam.clamp, script + " throw " + rnd + " over");
 		}
 		Press(KeyCode.F4);
 		Host.Frames(20);
 		Assert.Equal(1, gamemanage.win);
 		Assert.True(Played("player1", "catches.c" + win) && Played("player2", "catches.c" + lose));
+	}
+
+	[Theory]
+	[InlineData("brcatch", 1, "catches.roll")]
+	[InlineData("brcatch", 2, "catches.roll")]
+	[InlineData("capocatch", 1, "catches.roll")]
+	[InlineData("muaycatch", 1, "catches.roll2")]
+	[InlineData("muaycatch", 2, "catches.walkback2")]
+	[InlineData("securcatch", 1, "catches.RUUn")]
+	[InlineData("securcatch", 2, "catches.walkback")]
+	[InlineData("soldcatch", 1, "catches.vstal2")]
+	[InlineData("teckcatch", 1, "catches.iidle")]
+	[InlineData("saltcatch", 2, "catches.sprite2")]
+	public void ThrowGoesOnToTheStateItsScriptWaitsForWhereTheCameraIsReset(string script, int rnd, string next)
+	{
+		Open("--p1", "Edmond", "--p1catch", script);
+		// Without the interactive camera only the throw script resets it.
+		nastoykigui.InterCam = false;
+		Fight();
+		// brcatch lays player1 down at the end of its intro; a key gets it up.
+		Press(KeyCode.Space);
+		Host.Frames(30);
+		Apart(0.3f);
+		cutscenes.rnd = rnd;
+		P1.SendMessage("Catch");
+		bool reset = false;
+		for (int i = 0; i < 300; i++)
+		{
+			CCamera.Reset = false;
+			Host.Frame();
+			reset |= CCamera.Reset && P1.CurrentState == next;
+		}
+		Assert.True(Played("player1", next));
+		Assert.True(reset);
+		Assert.True(P2.GetBool("vzglyad"));
+		Assert.Equal("Base.Idle", P1.CurrentState);
+		Assert.True(P1.collider.enabled && P2.collider.enabled && playersclam.clamp);
+	}
+
+	[Theory]
+	[InlineData("LeeWay")]
+	[InlineData("Edmond")]
+	[InlineData("Martin")]
+	public void ComboPlaysEachStrikeOnceAndEndsInIdle(string controller)
+	{
+		Open("--p1", controller, "--p1catch", "MartinCatch");
+		Fight();
+		int from = Host.Log.Count;
+		Press(KeyCode.Y);
+		Host.Frames(10);
+		Press(KeyCode.U);
+		Host.Frames(10);
+		Press(KeyCode.H);
+		Host.Frames(300);
+		string[] plays = Host.Log.Skip(from).Where(l => l.StartsWith("player1 plays")).Select(l => l.Substring(14)).ToArray();
+		Assert.Equal(new[] { "Base.jab-right-v2", "Base.jab-left-v2", "Base.perednee-hit", "Base.Idle" }, plays);
+		Assert.Equal(0, P1.GetInteger("hits"));
+		Assert.Equal(0, P1.GetInteger("hits2"));
 	}
 
 	[Fact]

@@ -31,7 +31,7 @@ public class GrabTests
 		Run("frames 60");
 		Assert.InRange(LastCatches(), 4, 43);
 
-		Run("frames 200", "hold R 5", "frames 5", "param player2 hits 1", "frames 30");
+		Run("frames 260", "hold R 5", "frames 5", "param player2 hits 1", "frames 30");
 		Assert.Equal(90, LastCatches());
 		Assert.Equal("catches.cancel", GameObject.Find("player2").GetComponent<Animator>().CurrentState);
 		Assert.True(a.collider.enabled && playersclam.clamp);
