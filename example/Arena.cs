@@ -293,7 +293,9 @@ public static class Arena
 			a.AddTransition(s, "Base.Idle", x => Norm(x) >= 0.9f, 0.1f, "off");
 		a.AddTransition("Base.Idle", "Base.blok", x => Alive(x) && x.GetBool("blok"));
 		a.AddTransition("Base.blok", "Base.Idle", x => !x.GetBool("blok"));
-		a.AddTransition("Base.Idle", "Base.roll", x => Alive(x) && x.GetFloat("vniz") > 0.5f);
-		a.AddTransition("Base.Idle", "Base.flip", x => Alive(x) && x.GetFloat("vniz") < -0.5f);
+		// A held Q or E settles vniz at about -0.48 for the controllers that ease it at 5 a second
+		// (Martin, Jeff, salterupr) and at -0.73 for the others; a light touch crouch is about 0.35.
+		a.AddTransition("Base.Idle", "Base.roll", x => Alive(x) && x.GetFloat("vniz") > 0.4f);
+		a.AddTransition("Base.Idle", "Base.flip", x => Alive(x) && x.GetFloat("vniz") < -0.4f);
 	}
 }
