@@ -48,10 +48,11 @@ public static class Program
 				Frames(w.Length > 1 ? int.Parse(w[1]) : 1);
 				break;
 			case "hold":
-				KeyCode key = (KeyCode)Enum.Parse(typeof(KeyCode), w[1], true);
-				Host.KeyDown(key);
+				// hold KEY[,KEY...] [frames]: the keys go down together and come up together.
+				KeyCode[] keys = w[1].Split(',').Select(k => (KeyCode)Enum.Parse(typeof(KeyCode), k, true)).ToArray();
+				foreach (KeyCode key in keys) Host.KeyDown(key);
 				Frames(w.Length > 2 ? int.Parse(w[2]) : 1);
-				Host.KeyUp(key);
+				foreach (KeyCode key in keys) Host.KeyUp(key);
 				break;
 			case "touch":
 				// touch x,y [x,y ...] [frames]: fingers at GUI points (origin top left).
@@ -104,7 +105,7 @@ public static class Program
 				Application.Quit();
 				break;
 			default:
-				Console.WriteLine("? commands: frames N, hold KEY N, touch x,y [x,y...] N, click X Y, press TEXT, hover NAME, state OBJ STATE [TAG], param OBJ NAME VALUE, load LEVEL, pause on|off, show NAME [COMPONENT], wait SECONDS, quit");
+				Console.WriteLine("? commands: frames N, hold KEY[,KEY...] N, touch x,y [x,y...] N, click X Y, press TEXT, hover NAME, state OBJ STATE [TAG], param OBJ NAME VALUE, load LEVEL, pause on|off, show NAME [COMPONENT], wait SECONDS, quit");
 				break;
 		}
 	}
