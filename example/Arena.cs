@@ -132,7 +132,11 @@ public static class Arena
 		if (name == "player2" && Viborpers.rejim == "mult") view.GiveTo(1);
 		f.AddComponent<MultiAnimInfo>().animInfo = Table();
 		Script(f, controller, hand, prefabs);
-		Script(f, thrower, hand, prefabs);
+		// Every controller sends Catch on its grab: a throw script that has none (MartinCatch, Martin's
+		// shoulder throw) comes beside the default one, and a Martin carries MartinCatch beside his.
+		if (Script(f, thrower, hand, prefabs).GetType().GetMethod("Catch", BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic) == null)
+			Script(f, Options.DefaultCatch, hand, prefabs);
+		if (controller == "Martin" && thrower != "MartinCatch") Script(f, "MartinCatch", hand, prefabs);
 		f.AddComponent<salterfalls>();
 		f.AddComponent<blok>();
 		f.AddComponent<Cam_EffectForTag>();
@@ -142,7 +146,7 @@ public static class Arena
 	}
 
 	/// <summary>Adds a script by its class name, with blank stand-ins for its sounds and prefabs.</summary>
-	static void Script(GameObject f, string name, Transform hand, GameObject prefabs)
+	static Component Script(GameObject f, string name, Transform hand, GameObject prefabs)
 	{
 		Type t = typeof(Quality_Control).Assembly.GetType(name);
 		if (t == null || !t.IsSubclassOf(typeof(MonoBehaviour))) throw new ArgumentException("no script " + name);
@@ -153,6 +157,7 @@ public static class Arena
 			// Ralph's batons are held in the hand; the other objects are prefabs.
 			else if (fi.FieldType == typeof(GameObject)) fi.SetValue(c, Scenes.Make(fi.Name, fi.Name.StartsWith("Dubinka") ? hand.gameObject : prefabs));
 		}
+		return c;
 	}
 
 	/// <summary>The Bip01 rig standing about 1.8 high, facing its local forward; "empty"-tagged hit objects sit at the hands, feet and head. Returns the right hand.</summary>

@@ -8,7 +8,9 @@ public static class Options
 	public static string Scene = "0";
 	public static bool Lite;
 	public static bool NoObb;
-	public static string Player1 = "Martin", Player1Catch = "MartinCatch";
+	/// <summary>Player1's throw script when --p1catch names none, and the one beside a --pNcatch without Catch.</summary>
+	public const string DefaultCatch = "capocatch";
+	public static string Player1 = "Martin", Player1Catch = DefaultCatch;
 	public static string Player2 = "AI", Player2Catch = "brcatch";
 	public static string Mode = "";
 	public static int Difficulty = 2;
@@ -19,7 +21,7 @@ public static class Options
 	public static void Parse(string[] args)
 	{
 		Scene = "0"; Lite = false; NoObb = false; Mode = ""; Difficulty = 2; GraphLevel = 4; Net = "";
-		Player1 = "Martin"; Player1Catch = "MartinCatch"; Player2 = "AI"; Player2Catch = "brcatch";
+		Player1 = "Martin"; Player1Catch = DefaultCatch; Player2 = "AI"; Player2Catch = "brcatch";
 		Screen.width = 1280; Screen.height = 720; Host.FrameRate = 60; SystemInfo.supportsImageEffects = true;
 		for (int i = 0; i < args.Length; i++)
 		{
