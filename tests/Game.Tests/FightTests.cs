@@ -8,11 +8,11 @@ public class FightTests
 	internal static Animator P1 { get { return GameObject.Find("player1").GetComponent<Animator>(); } }
 	internal static Animator P2 { get { return GameObject.Find("player2").GetComponent<Animator>(); } }
 
-	/// <summary>Opens the arena with these options (player2 a fighter without input or intro by default).</summary>
+	/// <summary>Opens the arena with these options (player2 a fighter without input by default).</summary>
 	internal static void Open(params string[] args)
 	{
 		Host.Output = null;
-		Program.Setup(new[] { "Fight", "--seed", "3", "--p2", "Edmond", "--p2catch", "MartinCatch" }.Concat(args).ToArray());
+		Program.Setup(new[] { "Fight", "--seed", "3", "--p2", "Edmond" }.Concat(args).ToArray());
 	}
 
 	/// <summary>Runs frames until the intros are over and the fight has begun.</summary>
@@ -48,6 +48,12 @@ public class FightTests
 	internal static void Menu()
 	{
 		for (int i = 0; i < 200 && !Host.Drawn.Any(d => d.Kind == "Button" && d.Text == ""); i++) Host.Frame();
+	}
+
+	/// <summary>Runs frames until the menu's window opens, as it does once the winner's victory is over.</summary>
+	internal static void Window()
+	{
+		for (int i = 0; i < 1500 && !Host.Drawn.Any(d => d.Kind == "Window"); i++) Host.Frame();
 	}
 
 	internal static bool Played(string fighter, string state) { return Host.Log.Contains(fighter + " plays " + state); }
@@ -125,6 +131,24 @@ public class FightTests
 		Assert.True(Played("player2", "catches.cancel"));
 		Assert.True(P1.collider.enabled && P2.collider.enabled && playersclam.clamp);
 		Assert.Equal(0, P1.GetInteger("catches"));
+	}
+
+	[Theory]
+	[InlineData(null)]
+	[InlineData("MartinCatch")]
+	[InlineData("muaycatch")]
+	public void MartinsGrabIsThrownByAThrowScriptWithCatchBesideMartinCatch(string thrower)
+	{
+		Open(thrower == null ? new[] { "--p1", "Martin" } : new[] { "--p1", "Martin", "--p1catch", thrower });
+		Fight();
+		Apart(0.8f);
+		Press(KeyCode.R);
+		Host.Frames(90);
+		Assert.Contains(Host.Log, l => l.StartsWith("player2 plays catches.c") && int.TryParse(l.Substring(23), out int v) && v >= 4 && v <= 43);
+		Assert.DoesNotContain(Host.Log, l => l.Contains("Catch has no receiver"));
+		for (int i = 0; i < 600 && !P1.collider.enabled; i++) Host.Frame();
+		Assert.True(P1.collider.enabled && P2.collider.enabled && playersclam.clamp);
+		Assert.NotNull(P1.GetComponent<MartinCatch>());
 	}
 
 	[Theory]
@@ -354,7 +378,7 @@ public class FightTests
 		Click("");
 		Click(language.quit);
 		Assert.DoesNotContain("Level loaded: 1 Mainmenu2", Host.Log);
-		Host.Frames(60);
+		for (int i = 0; i < 120 && !Host.Log.Contains("Level loaded: 1 Mainmenu2"); i++) Host.Frame();
 		Assert.Contains("Level loaded: 1 Mainmenu2", Host.Log);
 		Assert.True(DisplayEF.Zatemnenie() > 0.5f);
 		Assert.Equal(1f, Time.timeScale);
@@ -370,7 +394,7 @@ public class FightTests
 		Fight();
 		Menu();
 		Press(KeyCode.F4);
-		Host.Frames(80);
+		Window();
 		Assert.Equal(1, gamemanage.win);
 		Assert.Contains(Host.Drawn, d => d.Kind == "Window" && d.Text == (mode == "surv" ? language.score + score : language.gamemenu));
 		Click(button == "Next" ? language.next : language.rematch);
@@ -416,7 +440,7 @@ public class FightTests
 		Click(language.resume);
 		Assert.DoesNotContain("Video ad shown", Host.Log);
 		Press(KeyCode.F4);
-		Host.Frames(80);
+		Window();
 		Assert.Contains("Video ad shown", Host.Log);
 		Assert.Contains(Host.Drawn, d => d.Text == language.rematch);
 	}

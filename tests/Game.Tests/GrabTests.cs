@@ -4,7 +4,7 @@ using Xunit;
 
 public class GrabTests
 {
-	// Player2 carries Martin, which reads no input as player2, so it stands idle.
+	// Player2 carries Martin, which reads no input as player2, so it stands idle after its intro.
 	static Animator Open(string fighter, string thrower)
 	{
 		Host.Output = null;
@@ -24,7 +24,8 @@ public class GrabTests
 	public void AGrabWithinReachHandsOnToTheThrowSceneAndOneBrokenByAHitEndsIn90And91(string fighter, string thrower)
 	{
 		Animator a = Open(fighter, thrower);
-		Run("frames 500", "hold D 260", "hold R 5", "frames 20");
+		FightTests.Fight();
+		Run("hold D 260", "hold R 5", "frames 20");
 		Assert.Equal(2, LastCatches());
 		Assert.Contains("player2 plays catches.c3", Host.Log);
 		Assert.False(a.collider.enabled || playersclam.clamp);
