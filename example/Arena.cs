@@ -58,6 +58,10 @@ public static class Arena
 		Place("cut2", new Vector3(2f, 0, 0), -Vector3.right);
 		Place("clamp1", new Vector3(-10f, 0, 0), Vector3.right);
 		Place("clamp2", new Vector3(10f, 0, 0), -Vector3.right);
+		// The ground the fighters stand on: its top at y 0.
+		BoxCollider floor = Place("floor", Vector3.zero, Vector3.right).AddComponent<BoxCollider>();
+		floor.center = new Vector3(0, -0.5f, 0);
+		floor.size = new Vector3(40f, 1f, 40f);
 
 		// Prefabs are kept under an inactive holder, out of the running scene.
 		GameObject prefabs = Scenes.Make("prefabs");

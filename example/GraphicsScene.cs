@@ -54,7 +54,7 @@ public static class GraphicsScene
 		clouds.AddComponent<ParticleSystem>();
 		clouds.AddComponent<CloudPlayBack>();
 		GameObject cloud = Scenes.Make("clod");
-		cloud.AddComponent<Rigidbody>();
+		cloud.AddComponent<Rigidbody>().useGravity = false;
 		cloud.AddComponent<clod>();
 
 		// cam 1 with its three stand points, and homa whose child camchild takes them.

@@ -229,6 +229,9 @@ namespace UnityEngine
             return transform.Walk().FirstOrDefault(t => t.name == n);
         }
 
+        /// <summary>True while a MatchTarget moves the body.</summary>
+        internal bool Matching { get { return matchEnd >= 0; } }
+
         /// <summary>Moves the body so that the target part reaches the point by targetNormalizedTime.</summary>
         public void MatchTarget(Vector3 matchPosition, Quaternion matchRotation, AvatarTarget target, MatchTargetWeightMask weightMask, float startNormalizedTime, float targetNormalizedTime)
         {

@@ -1,5 +1,6 @@
 // Stand-in of the Unity engine: rendering, physics and sound components. They keep their state
-// and print a line where a player would see or hear something; nothing is drawn or simulated.
+// and print a line where a player would see or hear something; nothing is drawn, and physics only
+// moves bodies by their velocity and gravity onto the colliders beneath them.
 using System.Linq;
 using SkiaSharp;
 
@@ -185,21 +186,69 @@ namespace UnityEngine
 
     public class Collider : Behaviour
     {
-        public Bounds bounds { get { return new Bounds(transform.position, Vector3.one); } }
+        public virtual Bounds bounds { get { return new Bounds(transform.position, Vector3.one); } }
     }
 
-    public enum RigidbodyConstraints { None = 0, FreezePosition = 14, FreezeRotation = 112, FreezeAll = 126 }
+    /// <summary>A box of the given size about its centre, in the object's place (the host sets them as the editor would).</summary>
+    public class BoxCollider : Collider
+    {
+        public Vector3 center, size = Vector3.one;
+        public override Bounds bounds { get { return new Bounds(transform.position + center, size); } }
+    }
+
+    public enum RigidbodyConstraints { None = 0, FreezePositionX = 2, FreezePositionY = 4, FreezePositionZ = 8, FreezePosition = 14, FreezeRotation = 112, FreezeAll = 126 }
 
     public class Rigidbody : Component
     {
         public RigidbodyConstraints constraints;
         public Vector3 velocity;
         public float mass = 1f;
+        public bool useGravity = true;
+        public bool isKinematic;
 
         public void AddForce(Vector3 force)
         {
             velocity += force / mass * Time.fixedDeltaTime;
             Host.Print(name + " pushed by " + force);
+        }
+
+        /// <summary>
+        /// The physics step: the body moves by its velocity, gravity pulling it down, on the axes its
+        /// constraints leave free, until it stands on top of a collider beneath it (its position being
+        /// its lowest point). While its Animator matches a target, the animation holds the body.
+        /// </summary>
+        internal void Step(float dt)
+        {
+            if (isKinematic) return;
+            Animator a = GetComponent<Animator>();
+            if (a != null && a.enabled && a.Matching) { velocity = Vector3.zero; return; }
+            if (useGravity) velocity.y -= 9.81f * dt;
+            int c = (int)constraints;
+            if ((c & 2) != 0) velocity.x = 0;
+            if ((c & 4) != 0) velocity.y = 0;
+            if ((c & 8) != 0) velocity.z = 0;
+            if (velocity == Vector3.zero) return;
+            Vector3 p = transform.position, to = p + velocity * dt;
+            float ground = Ground(p);
+            if (to.y <= ground) { to.y = ground; velocity.y = 0; }
+            transform.position = to;
+        }
+
+        /// <summary>The highest top of the other objects' colliders under this point, at or below it.</summary>
+        float Ground(Vector3 p)
+        {
+            float top = float.NegativeInfinity;
+            foreach (GameObject go in Host.objects)
+            {
+                if (go.destroyed || !go.activeInHierarchy || go.transform.root == transform.root) continue;
+                foreach (Collider col in go.GetComponents<Collider>())
+                {
+                    if (!col.enabled) continue;
+                    Bounds b = col.bounds;
+                    if (p.x >= b.min.x && p.x <= b.max.x && p.z >= b.min.z && p.z <= b.max.z && b.max.y <= p.y + 1e-4f && b.max.y > top) top = b.max.y;
+                }
+            }
+            return top;
         }
     }
 

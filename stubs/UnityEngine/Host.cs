@@ -175,6 +175,9 @@ namespace UnityEngine
                 Time.inFixedStep = true;
                 Time.fixedTime += Time.fixedDeltaTime;
                 foreach (MonoBehaviour mb in Behaviours().Where(b => b.started)) Call(mb, "FixedUpdate", null);
+                foreach (GameObject go in objects.ToArray())
+                    if (!go.destroyed && go.activeInHierarchy)
+                        foreach (Rigidbody rb in go.GetComponents<Rigidbody>()) rb.Step(Time.fixedDeltaTime);
                 Time.inFixedStep = false;
             }
             foreach (MonoBehaviour mb in Behaviours().Where(b => b.started)) Call(mb, "Update", null);

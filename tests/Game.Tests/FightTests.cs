@@ -260,6 +260,7 @@ public class FightTests
 		Host.Frames(80);
 		Assert.True(Played("player1", "Base.zadnee-na stoyku"));
 		Assert.True(P1.collider.enabled && P2.collider.enabled && playersclam.clamp);
+		Assert.Equal(0f, P1.transform.position.y);
 
 		Host.Frames(60);
 		Apart(3f);
