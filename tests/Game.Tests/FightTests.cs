@@ -407,7 +407,7 @@ public class FightTests
 		Assert.Equal(100f, P2.GetFloat("hp"));
 		Assert.False(gamemanage.Lock);
 		Press(KeyCode.F4);
-		Host.Frames(80);
+		Window();
 		Assert.Contains(Host.Drawn, d => d.Text == (button == "Next" ? language.next : language.rematch));
 	}
 
@@ -418,7 +418,7 @@ public class FightTests
 		Fight();
 		Menu();
 		Press(KeyCode.F4);
-		Host.Frames(80);
+		Window();
 		Click(language.quit);
 		// The main menu, once its fade has cleared, opens the arena again.
 		Host.Frames(180);
