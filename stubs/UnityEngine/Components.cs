@@ -196,7 +196,7 @@ namespace UnityEngine
         public override Bounds bounds { get { return new Bounds(transform.position + center, size); } }
     }
 
-    public enum RigidbodyConstraints { None = 0, FreezePositionX = 2, FreezePositionY = 4, FreezePositionZ = 8, FreezePosition = 14, FreezeRotation = 112, FreezeAll = 126 }
+    public enum RigidbodyConstraints { None = 0, FreezePosition = 14, FreezeRotation = 112, FreezeAll = 126 }
 
     public class Rigidbody : Component
     {
@@ -204,7 +204,6 @@ namespace UnityEngine
         public Vector3 velocity;
         public float mass = 1f;
         public bool useGravity = true;
-        public bool isKinematic;
 
         public void AddForce(Vector3 force)
         {
@@ -219,10 +218,10 @@ namespace UnityEngine
         /// </summary>
         internal void Step(float dt)
         {
-            if (isKinematic) return;
             Animator a = GetComponent<Animator>();
             if (a != null && a.enabled && a.Matching) { velocity = Vector3.zero; return; }
             if (useGravity) velocity.y -= 9.81f * dt;
+            // Bits 2, 4 and 8 freeze the position's x, y and z.
             int c = (int)constraints;
             if ((c & 2) != 0) velocity.x = 0;
             if ((c & 4) != 0) velocity.y = 0;
