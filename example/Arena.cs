@@ -126,9 +126,14 @@ public static class Arena
 		f.AddComponent<Collider>();
 		f.AddComponent<Rigidbody>().constraints = RigidbodyConstraints.FreezeRotation;
 		f.AddComponent<AudioSource>();
-		NetworkView view = f.AddComponent<NetworkView>();
-		// In a mult fight player2 is the joining player's, as the connection setup would leave it.
-		if (name == "player2" && Viborpers.rejim == "mult") view.GiveTo(1);
+		// Two network views carry the fighter to the other program: one observes its Transform, one its Animator.
+		foreach (Component observed in new Component[] { f.transform, a })
+		{
+			NetworkView view = f.AddComponent<NetworkView>();
+			view.observed = observed;
+			// In a mult fight player2 is the joining player's, as the connection setup would leave it.
+			if (name == "player2" && Viborpers.rejim == "mult") view.GiveTo(1);
+		}
 		f.AddComponent<MultiAnimInfo>().animInfo = Table();
 		Script(f, controller, hand, prefabs);
 		Script(f, thrower, hand, prefabs);
