@@ -47,8 +47,9 @@ public class salterfalls : MonoBehaviour {
 		}
 		bool hit2 = bone_dist <= reach;
 		if (hit2 && !hitState){
-			// Hits cost hp only while the fight is on, not in the intros or after the end.
-			if (!NeUdar && cutscenes.poryadok > 5 && !gamemanage.Lock){
+			// Hits cost hp only while the fight is on, not in the intros or after the end. In mult
+			// only the side that owns this fighter takes them; its Animator's view carries hp over.
+			if (!NeUdar && cutscenes.poryadok > 5 && !gamemanage.Lock && (Viborpers.rejim != "mult" || networkView.isMine)){
 				anim.SetFloat("hp", Mathf.Max(0, anim.GetFloat("hp") - 10));
 			}
 			SendMessage("Ill", SendMessageOptions.DontRequireReceiver);
