@@ -2,8 +2,10 @@ using UnityEngine;
 
 /// <summary>
 /// Ends the fight when a fighter's Animator float "hp" reaches 0 or the clock runs out: input is
-/// locked, win is 1 when player1 won and 2 when it lost, the winner plays its victory and the
-/// stage goes to 10000, where the pause menu opens with rematch or next once the victory is over.
+/// locked, win is 1 when this player's fighter won (player1, or player2 on the joining side of a
+/// mult fight, as Network.isClient decides in the controllers) and 2 when it lost, the winner plays
+/// its victory and the stage goes to 10000, where the pause menu opens with rematch or next once
+/// the victory is over.
 /// </summary>
 public class gamemanage : MonoBehaviour {
 
@@ -12,6 +14,7 @@ public class gamemanage : MonoBehaviour {
 
 	Animator anim1;
 	Animator anim2;
+	Animator winner;
 	float endtime;
 	bool scene;
 	bool menu;
@@ -25,7 +28,6 @@ public class gamemanage : MonoBehaviour {
 		if (cutscenes.poryadok >= 10000 && Lock){
 			// The victory puts the winner in a "catch"-tagged state; the menu opens when it
 			// leaves it, or after a second when the winner has no victory scene.
-			Animator winner = win == 1 ? anim1 : anim2;
 			if (winner.GetCurrentAnimatorStateInfo(0).IsTag("catch")){
 				scene = true;
 			}
@@ -45,7 +47,8 @@ public class gamemanage : MonoBehaviour {
 			return;
 		}
 		// At the end of the clock the one with more hp wins; player1 must beat player2's hp.
-		win = hp1 > hp2 ? 1 : 2;
+		winner = hp1 > hp2 ? anim1 : anim2;
+		win = winner == (Network.isClient ? anim2 : anim1) ? 1 : 2;
 		Lock = true;
 		endtime = Time.time;
 		if (win == 1 && Viborpers.rejim == "surv"){
@@ -55,7 +58,7 @@ public class gamemanage : MonoBehaviour {
 			}
 		}
 		PlayerPrefs.SetInt("FN", PlayerPrefs.GetInt("FN") + 1);
-		(win == 1 ? anim1 : anim2).SendMessage("win", SendMessageOptions.DontRequireReceiver);
+		winner.SendMessage("win", SendMessageOptions.DontRequireReceiver);
 		cutscenes.poryadok = 10000;
 	}
 }
