@@ -100,13 +100,13 @@ namespace UnityEngine
             return selected;
         }
 
-        /// <summary>Draws the window and its controls, which stand relative to it.</summary>
+        /// <summary>Draws the window at its place on screen, also when called inside another window, and its controls, which stand relative to it.</summary>
         public static Rect Window(int id, Rect r, WindowFunction func, string title, GUIStyle style)
         {
             // The window itself takes no click; its controls do.
-            frame.Add(new GUIItem { Kind = "Window", Text = title ?? "", Rect = new Rect(r.x + offset.x, r.y + offset.y, r.width, r.height) });
+            frame.Add(new GUIItem { Kind = "Window", Text = title ?? "", Rect = r });
             Vector2 outer = offset;
-            offset = new Vector2(outer.x + r.x, outer.y + r.y);
+            offset = new Vector2(r.x, r.y);
             try { func(id); }
             finally { offset = outer; }
             return r;
