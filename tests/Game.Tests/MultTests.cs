@@ -1,11 +1,13 @@
 using System.IO;
 using System.Linq;
 using System.Reflection;
+using System.Threading;
 using UnityEngine;
 using Xunit;
 
 // The "mult" fight over loopback: this process hosts it, a child example program joins
-// (NetworkTests.Other) and INGAME_MENU's RPCs carry pause, rematch and quit across.
+// (NetworkTests.Other), each fighter's network views carry it from the side that drives it and
+// INGAME_MENU's RPCs carry pause, rematch and quit across.
 public class MultTests
 {
 	static readonly string[] Fight = { "Fight", "--mode", "mult", "--p2", "Martin", "--p2catch", "MartinCatch" };
@@ -52,14 +54,45 @@ public class MultTests
 		}
 	}
 
+	/// <summary>The joiner walks player2 here; player1 strikes there, where the joiner's side takes the hit and sends the hp back.</summary>
 	[Fact]
-	public void RematchReloadsBoth()
+	public void EachSideSeesTheOthersFighterMoveAndStrikeAndTheStruckSideKeepsTheHp()
 	{
 		Setup();
 		using (NetworkTests.Other other = Join())
 		{
-			GameObject.Find("player1").GetComponent<Animator>().SetFloat("hp", 0);
-			other.Until(() => Drawn(language.rematch) != null);
+			other.Until(() => cutscenes.poryadok > 5);
+			Animator p1 = FightTests.P1, p2 = FightTests.P2;
+			other.Send("hold D 60");
+			other.Until(() => p2.transform.position.x < 0.7f);
+			// The other runs no frames while this side walks up and strikes: here the hit costs nothing.
+			other.Send("show player2");
+			for (int i = 0; i < 2000 && !other.Saw("player2 at"); i++) Thread.Sleep(5);
+			Host.KeyDown(KeyCode.D);
+			Host.Frames(60);
+			Host.KeyUp(KeyCode.D);
+			FightTests.Press(KeyCode.Y);
+			Host.Frames(25);
+			Assert.Equal(100f, p2.GetFloat("hp"));
+			other.Until(() => p2.GetFloat("hp") == 90f);
+			Assert.True(other.Saw("player1 plays Base.jab-right-v2"));
+			other.Send("show player2");
+			other.Until(() => other.Saw(" hp=90,"));
+		}
+	}
+
+	/// <summary>The loser (player1, this side's) gets Rematch; the winner's side waits, its message on screen.</summary>
+	[Fact]
+	public void TheFightEndsOnBothTheLoserChoosesRematchAndItReloadsBoth()
+	{
+		Setup();
+		using (NetworkTests.Other other = Join())
+		{
+			FightTests.P1.SetFloat("hp", 0);
+			other.Until(() => Drawn(language.rematch) != null && other.Saw("+ Label \"" + language.WaitOtherPlayerSolution + "\""));
+			Assert.Equal(2, gamemanage.win);
+			Assert.True(other.Saw("+ Window \"\" (854, 0, 426, 240)"));
+			Assert.False(other.Saw("Button \"" + language.rematch + "\""));
 			Press(language.rematch);
 			Assert.Equal(2, Host.Log.Count(l => l == "Level loaded: 4 Fight"));
 			other.Until(() => other.Saw("Level loaded: 4 Fight", 2));
@@ -98,7 +131,7 @@ public class MultTests
 		}
 	}
 
-	/// <summary>Scene views are all the server's: the camera follows the fighter each side drives, player1 here.</summary>
+	/// <summary>The camera follows the fighter whose views this side owns, player1 here.</summary>
 	[Fact]
 	public void TheHostsCameraFollowsPlayer1Only()
 	{
