@@ -62,7 +62,7 @@ public class MultTests
 		using (NetworkTests.Other other = Join())
 		{
 			other.Until(() => cutscenes.poryadok > 5);
-			Animator p1 = FightTests.P1, p2 = FightTests.P2;
+			Animator p2 = FightTests.P2;
 			other.Send("hold D 60");
 			other.Until(() => p2.transform.position.x < 0.7f);
 			// The other runs no frames while this side walks up and strikes: here the hit costs nothing.
