@@ -243,6 +243,7 @@ public class INGAME_MENU : MonoBehaviour {
         menu_active = false;
         cutscenes.poryadok = 0;
         playersclam.clamp = true;
+        gamemanage.Lock = false;
 
         Timer.time = 180;
         Timer.start = false;

@@ -202,6 +202,7 @@ public class INGAME_MENU_Lite : MonoBehaviour {
 		INGAME_MENU.menu_active = menu_active;
         cutscenes.poryadok = 0;
         playersclam.clamp = true;
+        gamemanage.Lock = false;
         Timer.time = 180;
         Timer.start = false;
         CCamera.Reset = false;

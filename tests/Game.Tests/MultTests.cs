@@ -61,19 +61,23 @@ public class MultTests
 		Setup();
 		using (NetworkTests.Other other = Join())
 		{
-			other.Until(() => cutscenes.poryadok > 5);
+			// Both sides' intros are over: the other shows its pause button too.
+			other.Until(() => cutscenes.poryadok > 5 && other.Saw("+ Button \"\" ("));
 			Animator p2 = FightTests.P2;
+			float x = p2.transform.position.x;
 			other.Send("hold D 60");
-			other.Until(() => p2.transform.position.x < 0.7f);
-			// The other runs no frames while this side walks up and strikes: here the hit costs nothing.
-			other.Send("show player2");
-			for (int i = 0; i < 2000 && !other.Saw("player2 at"); i++) Thread.Sleep(5);
+			other.Until(() => p2.transform.position.x < x - 0.5f);
 			Host.KeyDown(KeyCode.D);
-			Host.Frames(60);
+			other.Until(() => p2.transform.position.x - FightTests.P1.transform.position.x < 1f);
 			Host.KeyUp(KeyCode.D);
+			// The other runs no frames while this side strikes: here the hit costs nothing.
 			FightTests.Press(KeyCode.Y);
-			Host.Frames(25);
+			Host.Frames(45);
 			Assert.Equal(100f, p2.GetFloat("hp"));
+			// With both running, the other side takes the next hit and its hp comes back here.
+			int n = 0;
+			other.Until(() => ++n > 30);
+			FightTests.Press(KeyCode.Y);
 			other.Until(() => p2.GetFloat("hp") == 90f);
 			Assert.True(other.Saw("player1 plays Base.jab-right-v2"));
 			other.Send("show player2");
@@ -95,6 +99,7 @@ public class MultTests
 			Assert.False(other.Saw("Button \"" + language.rematch + "\""));
 			Press(language.rematch);
 			Assert.Equal(2, Host.Log.Count(l => l == "Level loaded: 4 Fight"));
+			Assert.False(gamemanage.Lock);
 			other.Until(() => other.Saw("Level loaded: 4 Fight", 2));
 		}
 	}
