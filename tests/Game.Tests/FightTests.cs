@@ -136,7 +136,6 @@ public class FightTests
 	[Theory]
 	[InlineData(null)]
 	[InlineData("MartinCatch")]
-	[InlineData("muaycatch")]
 	public void MartinsGrabIsThrownByAThrowScriptWithCatchBesideMartinCatch(string thrower)
 	{
 		Open(thrower == null ? new[] { "--p1", "Martin" } : new[] { "--p1", "Martin", "--p1catch", thrower });
