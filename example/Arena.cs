@@ -127,6 +127,8 @@ public static class Arena
 		f.transform.position = new Vector3(x, 0, 0);
 		f.transform.rotation = Quaternion.LookRotation(new Vector3(-x, 0, 0));
 		Transform hand = Rig(f);
+		// The body's mesh: a blank placeholder renderer.
+		Bone("body", f, 0, 0, 0).AddComponent<Renderer>();
 		Animator a = f.AddComponent<Animator>();
 		f.AddComponent<Collider>();
 		f.AddComponent<Rigidbody>().constraints = RigidbodyConstraints.FreezeRotation;
@@ -151,6 +153,7 @@ public static class Arena
 		f.AddComponent<Cam_EffectForTag>();
 		f.AddComponent<REND>();
 		f.AddComponent<DetectNormilized>();
+		f.AddComponent<Visibility>();
 		return a;
 	}
 
@@ -259,12 +262,13 @@ public static class Arena
 
 	/// <summary>
 	/// A victory's clip and MultiAnimInfo's fade to Idle (from 0.98, over 0.2 of the clip) are over, and the
-	/// winner out of its "catch" state, just before its script ends the scene.
+	/// winner out of its "catch" state, just before its script ends the scene. undercatch's throw 24/25
+	/// lasts past the 7 s its script hides the thrower for.
 	/// </summary>
 	static float Length(int v)
 	{
 		if (victories.ContainsKey(v)) return victories[v] / 1.2f;
-		return v <= 3 ? 1.2f : v <= 43 ? 3f : v <= 53 ? 5f : v <= 67 || v >= 100 && v <= 101 ? 8f : v == 102 ? 0.3f : 1f;
+		return v <= 3 ? 1.2f : v == 24 || v == 25 ? 8f : v <= 43 ? 3f : v <= 53 ? 5f : v <= 67 || v >= 100 && v <= 101 ? 8f : v == 102 ? 0.3f : 1f;
 	}
 
 	/// <summary>The fighters' controller asset: its parameters, states and transitions, in the order it tries them.</summary>
@@ -284,12 +288,14 @@ public static class Arena
 		a.AddState("Base.zadnee-na stoyku", "", false, 0.6f);
 		foreach (Attack at in attacks) a.AddState(at.state, "", false, 0.7f);
 		int[] catches = Enumerable.Range(2, 66).Concat(new[] { 90, 91, 100, 101, 102 }).ToArray();
-		// The loser's states 100 and 101 hold it down until the next fight.
+		// The loser's states 100 and 101 hold it down until the next fight; a blow (102) comes at
+		// once, and the loser lies in 101 again after it.
 		foreach (int v in catches) a.AddState(Catches(v), "catch", v == 100 || v == 101, Length(v));
 		foreach (string s in followUps.Values.Distinct()) a.AddState(s, "catch", false, 1f);
 
-		foreach (int v in catches) a.AddTransition(null, Catches(v), x => x.GetInteger("catches") == v);
+		foreach (int v in catches) a.AddTransition(null, Catches(v), x => x.GetInteger("catches") == v, v == 102 ? 0.01f : 0.1f);
 		foreach (var f in followUps) a.AddTransition(Catches(f.Key), f.Value, x => Norm(x) >= 0.9f);
+		a.AddTransition("catches.c102", "catches.c101", x => Norm(x) >= 0.9f);
 		a.AddTransition("Base.catch[plechi-blansh]-salt1", "Base.change-step2", x => x.GetInteger("catches") == 180);
 		a.AddTransition("Base.catch[plechi-blansh]-salt1", "Base.zadnee-na stoyku", x => Norm(x) >= 0.95f);
 		a.AddTransition(null, "pack.DIE", x => !Alive(x) && !Caught(x));

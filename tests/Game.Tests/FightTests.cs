@@ -178,12 +178,42 @@ public class FightTests
 			Assert.True(Played("player1", "catches.c" + throws[rnd - 1][0]) && Played("player2", "catches.c" + throws[rnd - 1][1]), script + " throw " + rnd);
 			Assert.Equal(P1.transform.position, GameObject.Find("centre").transform.position);
 			Host.Frames(260);
+			// undercatch's second throw lasts 8 s and its fade to Idle 1.6 s.
+			for (int i = 0; i < 400 && P1.GetCurrentAnimatorStateInfo(0).IsTag("catch"); i++) Host.Frame();
 			Assert.True(P1.collider.enabled && P2.collider.enabled && playersclam.clamp, script + " throw " + rnd + " over");
 		}
 		Press(KeyCode.F4);
 		Host.Frames(20);
 		Assert.Equal(1, gamemanage.win);
 		Assert.True(Played("player1", "catches.c" + win) && Played("player2", "catches.c" + lose));
+	}
+
+	[Fact]
+	public void UndercatchHidesTheThrowerFromTwoToSevenSecondsIntoItsSecondThrow()
+	{
+		Open("--p1", "Edmond", "--p1catch", "undercatch");
+		Fight();
+		Apart(0.3f);
+		cutscenes.rnd = 2;
+		P1.SendMessage("Catch");
+		Renderer body = P1.GetComponentInChildren<Renderer>();
+		Host.Frames(150);
+		Assert.False(body.enabled);
+		Host.Frames(300);
+		Assert.True(body.enabled);
+		Assert.DoesNotContain(Host.Log, l => l.Contains("has no receiver"));
+	}
+
+	[Fact]
+	public void MuaycatchsLoserTakesEachBlowLyingDownAndStaysDown()
+	{
+		Open("--p1", "Edmond", "--p1catch", "muaycatch");
+		Fight();
+		Press(KeyCode.F4);
+		Host.Frames(600);
+		Assert.Equal(6, Host.Log.Count(l => l == "player2 plays catches.c102"));
+		Assert.DoesNotContain("player2 plays Base.Idle", Host.Log.SkipWhile(l => l != "player2 plays catches.c102"));
+		Assert.Equal("catches.c101", P2.CurrentState);
 	}
 
 	[Theory]
