@@ -268,7 +268,7 @@ public static class Arena
 	static float Length(int v)
 	{
 		if (victories.ContainsKey(v)) return victories[v] / 1.2f;
-		return v <= 3 ? 1.2f : v == 24 || v == 25 ? 8f : v <= 43 ? 3f : v <= 53 ? 5f : v <= 67 || v >= 100 && v <= 101 ? 8f : v == 102 ? 0.3f : 1f;
+		return v <= 3 ? 1.2f : v == 24 || v == 25 ? 8f : v <= 43 ? 3f : v <= 53 ? 5f : v <= 67 || v >= 100 && v <= 101 ? 8f : v == 102 ? 0.6f : 1f;
 	}
 
 	/// <summary>The fighters' controller asset: its parameters, states and transitions, in the order it tries them.</summary>
@@ -313,8 +313,7 @@ public static class Arena
 			a.AddTransition(s, "Base.Idle", x => Norm(x) >= 0.9f, 0.1f, "off");
 		a.AddTransition("Base.Idle", "Base.blok", x => Alive(x) && x.GetBool("blok"));
 		a.AddTransition("Base.blok", "Base.Idle", x => !x.GetBool("blok"));
-		// A held Q or E settles vniz at about -0.48 for the controllers that ease it at 5 a second
-		// (Martin, Jeff, salterupr) and at -0.73 for the others; a light touch crouch is about 0.35.
+		// A held Q or E takes vniz toward -1; a light touch crouch is about 0.35.
 		a.AddTransition("Base.Idle", "Base.roll", x => Alive(x) && x.GetFloat("vniz") > 0.4f);
 		a.AddTransition("Base.Idle", "Base.flip", x => Alive(x) && x.GetFloat("vniz") < -0.4f);
 	}

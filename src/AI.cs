@@ -29,7 +29,7 @@ public class AI : MonoBehaviour {
 		dtime+=Time.deltaTime;
 		
 		// Rolled every frame. Each action resets time, so at most one action fires per frame.
-		rand=Random.Range(1, 10);
+		rand=Random.Range(1, 11);
 		
 		dist=Vector3.Distance(anim.transform.position, animop.transform.position);
 		

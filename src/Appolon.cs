@@ -163,7 +163,7 @@ public class Appolon : MonoBehaviour
                     anim.SetFloat("vperedfl", vpered);
                 }
 
-                if (y < -0.2f && x > 0.49f && peredvijv2.usl || Input.GetKey(KeyCode.E))
+                if (y < -0.2f && x > 0.51f && peredvijv2.usl || Input.GetKey(KeyCode.E))
                 {
                     vniz = Mathf.Lerp(vniz, -1f, Time.deltaTime * 15);
                     anim.SetFloat("vniz", vniz);
@@ -197,9 +197,9 @@ public class Appolon : MonoBehaviour
                     anim.SetFloat("vperedfl", vpered);
                 }
 
-                if (y == 0f && !Input.GetKey(KeyCode.Z) && !Input.GetKey(KeyCode.X) && !Input.GetKey(KeyCode.C))
+                if (y == 0f && !Input.GetKey(KeyCode.Z) && !Input.GetKey(KeyCode.X) && !Input.GetKey(KeyCode.Q) && !Input.GetKey(KeyCode.E) && !Input.GetKey(KeyCode.C))
                 {
-                    // vniz relaxes toward 0 only while y is exactly 0 and none of Z, X or C is
+                    // vniz relaxes toward 0 only while y is exactly 0 and none of Z, X, Q, E or C is
                     // held.
                     vniz = Mathf.Lerp(vniz, 0f, Time.deltaTime * 5);
                     anim.SetFloat("vniz", vniz);
@@ -312,8 +312,8 @@ public class Appolon : MonoBehaviour
             InvokeRepeating("catches", 0, 0.03f);
             time = 0f;
         }
-        // Only player1 sets catch, from R or both right pads.
-        anim.SetBool("catch", (Input.GetKey(KeyCode.R) || sensupravruki.right && sensupravnogi.right) && name == "player1");
+        // Only the local fighter sets catch, from R or both right pads.
+        anim.SetBool("catch", (Input.GetKey(KeyCode.R) || sensupravruki.right && sensupravnogi.right) && ((name == "player1" && !Network.isClient) || (Network.isClient && name == "player2")));
 
         // zadraltime only grows while in a "low" state, and an "off" transition sets it back.
         if (state.IsTag("low") && zadraltime >= Vremya_dlya_zadral)

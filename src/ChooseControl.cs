@@ -46,7 +46,8 @@ public class ChooseControl : MonoBehaviour {
 		
 		count++;
 		
-		if (!enable){
+		// Before the menu has loaded there are no menu items yet, and the component waits.
+		if (!enable && menuitems != null){
 			
 			// Once the dialog is closed, the hidden items are shown again by name, globalgui is
 			// reset and the component removes itself.

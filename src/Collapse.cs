@@ -145,7 +145,7 @@ public class Collapse : MonoBehaviour {
 					vpered=Mathf.Lerp(vpered, -0.5f, Time.deltaTime*15);
 					anim.SetFloat("vperedfl", vpered);
 				}
-				if ((i2<-0.2f && i1>0.49f && peredvijv2.usl) || Input.GetKey(KeyCode.E)){
+				if ((i2<-0.2f && i1>0.51f && peredvijv2.usl) || Input.GetKey(KeyCode.E)){
 					vniz=Mathf.Lerp(vniz, -1, Time.deltaTime*15);
 					anim.SetFloat("vniz", vniz);
 					
@@ -172,7 +172,7 @@ public class Collapse : MonoBehaviour {
 					vpered=Mathf.Lerp(vpered, 0.5f, Time.deltaTime*15);
 					anim.SetFloat("vperedfl", vpered);
 				}
-				if (i2==0 && Input.GetKey(KeyCode.Z)==false && Input.GetKey(KeyCode.X)==false && Input.GetKey(KeyCode.C)==false){
+				if (i2==0 && Input.GetKey(KeyCode.Z)==false && Input.GetKey(KeyCode.X)==false && Input.GetKey(KeyCode.Q)==false && Input.GetKey(KeyCode.E)==false && Input.GetKey(KeyCode.C)==false){
 					// Crouch releases three times slower than it engages.
 					vniz=Mathf.Lerp(vniz, 0, Time.deltaTime*5);
 					anim.SetFloat("vniz", vniz);
@@ -255,8 +255,8 @@ public class Collapse : MonoBehaviour {
 			InvokeRepeating("catches", 0, 0.03f);
 			time=0;
 		}
-		// Only player1 sets catch, from R or both right pads.
-		anim.SetBool("catch", (Input.GetKey(KeyCode.R) || sensupravruki.right && sensupravnogi.right) && name=="player1");
+		// Only the local fighter sets catch, from R or both right pads.
+		anim.SetBool("catch", (Input.GetKey(KeyCode.R) || sensupravruki.right && sensupravnogi.right) && ((name=="player1" && !Network.isClient) || (Network.isClient && name=="player2")));
 		if (state.IsTag("low") && zadraltime>=Vremya_dlya_zadral){
 			anim.SetBool("zadral", true);
 		}else{

@@ -156,7 +156,7 @@ public class Edmond : MonoBehaviour {
 				vpered=Mathf.Lerp(vpered,-0.5f,Time.deltaTime*15);
 				anim.SetFloat("vperedfl",vpered);
 			}
-			if ((peredvijv2.osy <-0.2f&&peredvijv2.osx >0.49f&&peredvijv2.usl)||(Input.GetKey(KeyCode.E))){
+			if ((peredvijv2.osy <-0.2f&&peredvijv2.osx >0.51f&&peredvijv2.usl)||(Input.GetKey(KeyCode.E))){
 				vniz=Mathf.Lerp(vniz,-1f,Time.deltaTime*15);
 				anim.SetFloat("vniz",vniz);
 				vpered=Mathf.Lerp(vpered,2f,Time.deltaTime*15);
@@ -179,8 +179,8 @@ public class Edmond : MonoBehaviour {
 				vpered=Mathf.Lerp(vpered,0.5f,Time.deltaTime*15);
 				anim.SetFloat("vperedfl",vpered);
 			}
-			// Holding Z, X or C keeps vniz from easing back to 0.
-			if (peredvijv2.osy == 0 && !Input.GetKey(KeyCode.Z)&& !Input.GetKey(KeyCode.X)&& !Input.GetKey(KeyCode.C)){
+			// Holding Z, X, Q, E or C keeps vniz from easing back to 0.
+			if (peredvijv2.osy == 0 && !Input.GetKey(KeyCode.Z)&& !Input.GetKey(KeyCode.X)&& !Input.GetKey(KeyCode.Q)&& !Input.GetKey(KeyCode.E)&& !Input.GetKey(KeyCode.C)){
 				vniz=Mathf.Lerp(vniz,0f,Time.deltaTime*5);
 				anim.SetFloat("vniz",vniz);
 			}
@@ -285,8 +285,8 @@ public class Edmond : MonoBehaviour {
 
 		if (Input.GetKey (KeyCode.R)|| (sensupravruki.right && sensupravnogi.right)) {
 			
-			// Only player1 can raise catch here, and only player1 can raise blok below.
-			if (name == "player1") {
+			// Only the local fighter can raise catch here, and only it can raise blok below.
+			if ((name == "player1" && !Network.isClient) || (Network.isClient && name == "player2")) {
 					anim.SetBool("catch",true);
 			}else{
 				anim.SetBool("catch",false);
@@ -303,7 +303,7 @@ public class Edmond : MonoBehaviour {
 		
 		if (Input.GetKey (KeyCode.B)||(peredvijv2.centre && (sensupravruki.centre||sensupravnogi.centre))) {
 			
-			if (name == "player1") {
+			if ((name == "player1" && !Network.isClient) || (Network.isClient && name == "player2")) {
 				if((state.IsTag("idle"))||(state.IsTag("blok"))){
 					bloktime=0;
 					anim.SetBool("blok",true);

@@ -336,9 +336,10 @@ public class INGAME_MENU : MonoBehaviour {
 
     void OnApplicationPause(bool pauseStatus2)
     {
-        // Tells the other side about an application pause. myPause2 stops a remote unpause from
-        // resuming this game.
-        networkView.RPC("PAUSE", RPCMode.OthersBuffered, pauseStatus2);
+        // Tells the other side about an application pause in mult. myPause2 stops a remote
+        // unpause from resuming this game.
+        if (Viborpers.rejim == "mult")
+            networkView.RPC("PAUSE", RPCMode.OthersBuffered, pauseStatus2);
 
         myPause2 = pauseStatus2;
     }

@@ -276,7 +276,8 @@ public class INGAME_MENU_Lite : MonoBehaviour {
     /// Recorded so a remote unpause does not resume while the app is in the background.
     /// </summary>
     private void OnApplicationPause(bool pauseStatus2) {
-        networkView.RPC("PAUSE", RPCMode.OthersBuffered, pauseStatus2);
+        if (Viborpers_Lite.rejim == "mult")
+            networkView.RPC("PAUSE", RPCMode.OthersBuffered, pauseStatus2);
         myPause2 = pauseStatus2;
     }
 }

@@ -428,7 +428,7 @@ public class Jeff : MonoBehaviour
 
 
 
-				if (peredvijv2.osy < -0.2 && peredvijv2.osx > 0.49 && peredvijv2.usl || Input.GetKey(KeyCode.E))
+				if (peredvijv2.osy < -0.2 && peredvijv2.osx > 0.51 && peredvijv2.usl || Input.GetKey(KeyCode.E))
 				{
 					vniz = Mathf.Lerp(vniz, -1, Time.deltaTime * 5);
 					anim.SetFloat("vniz", vniz);
@@ -467,7 +467,7 @@ public class Jeff : MonoBehaviour
 	
 
 
-				if (peredvijv2.osy == 0 && !Input.GetKey(KeyCode.Z)&& !Input.GetKey(KeyCode.X) && !Input.GetKey(KeyCode.C))
+				if (peredvijv2.osy == 0 && !Input.GetKey(KeyCode.Z)&& !Input.GetKey(KeyCode.X) && !Input.GetKey(KeyCode.Q) && !Input.GetKey(KeyCode.E) && !Input.GetKey(KeyCode.C))
 				{
 					vniz = Mathf.Lerp(vniz, 0, Time.deltaTime * 5);
 					anim.SetFloat("vniz", vniz);
@@ -826,7 +826,7 @@ public class Jeff : MonoBehaviour
 		}
 
 
-		if ((Input.GetKey(KeyCode.R) || sensupravruki.right && sensupravnogi.right) && name == "player1")
+		if ((Input.GetKey(KeyCode.R) || sensupravruki.right && sensupravnogi.right) && (name == "player1" && !Network.isClient || name == "player2" && Network.isClient))
 		{
 			anim.SetBool("catch", true);
 		}

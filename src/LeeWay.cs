@@ -149,7 +149,7 @@ public class LeeWay : MonoBehaviour {
 				vpered = Mathf.Lerp(vpered, -0.5f, Time.deltaTime * 15);
 				anim.SetFloat("vperedfl", vpered);
 			}
-			if (verx < -0.2f && levo > 0.49f && peredvijv2.usl || Input.GetKey(KeyCode.E)){
+			if (verx < -0.2f && levo > 0.51f && peredvijv2.usl || Input.GetKey(KeyCode.E)){
 				vniz = Mathf.Lerp(vniz, -1, Time.deltaTime * 15);
 				anim.SetFloat("vniz", vniz);
 				vpered = Mathf.Lerp(vpered, 2f, Time.deltaTime * 15);			
@@ -174,7 +174,7 @@ public class LeeWay : MonoBehaviour {
 				vpered = Mathf.Lerp(vpered, 0.5f, Time.deltaTime * 15);
 				anim.SetFloat("vperedfl", vpered);
 			}
-			if (verx == 0f && !Input.GetKey(KeyCode.Z) && !Input.GetKey(KeyCode.X) && !Input.GetKey(KeyCode.C)){
+			if (verx == 0f && !Input.GetKey(KeyCode.Z) && !Input.GetKey(KeyCode.X) && !Input.GetKey(KeyCode.Q) && !Input.GetKey(KeyCode.E) && !Input.GetKey(KeyCode.C)){
 				// The vertical value returns to 0 three times slower than it leaves it (rate 5
 				// against 15).
 				vniz = Mathf.Lerp(vniz, 0, Time.deltaTime * 5);
@@ -263,8 +263,8 @@ public class LeeWay : MonoBehaviour {
 			InvokeRepeating("catches", 0, 0.03f);
 			time = 0f;
 		}
-		// Only player1 sets catch, from R or both right pads.
-		anim.SetBool("catch", (Input.GetKey(KeyCode.R) || sensupravruki.right && sensupravnogi.right) && name == "player1");
+		// Only the local fighter sets catch, from R or both right pads.
+		anim.SetBool("catch", (Input.GetKey(KeyCode.R) || sensupravruki.right && sensupravnogi.right) && ((name == "player1" && !Network.isClient) || (Network.isClient && name == "player2")));
 		// zadral turns on once the time spent in "low" states since the last "off" transition adds
 		// up to Vremya_dlya_zadral seconds (3 by default).
 		if (state.IsTag ("low") &&zadraltime>=Vremya_dlya_zadral){

@@ -264,7 +264,7 @@ void Update ()
 				vpered = Mathf.Lerp(vpered,-0.5f,Time.deltaTime * 5f);
 				anim.SetFloat("vperedfl",vpered);
 			}
-			if(((peredvijv2.osy<-0.2f) && (peredvijv2.osx>0.49f) && (peredvijv2.usl)) || (Input.GetKey(KeyCode.E))){
+			if(((peredvijv2.osy<-0.2f) && (peredvijv2.osx>0.51f) && (peredvijv2.usl)) || (Input.GetKey(KeyCode.E))){
 				vniz = Mathf.Lerp(vniz,-1f,Time.deltaTime * 5f);
 				anim.SetFloat("vniz",vniz);
 				vpered = Mathf.Lerp(vpered,2f,Time.deltaTime * 5f);
@@ -287,7 +287,7 @@ void Update ()
 				vpered = Mathf.Lerp(vpered,0.5f,Time.deltaTime * 5f);
 				anim.SetFloat("vperedfl",vpered);
 			}
-	if(((peredvijv2.osy == 0)) && !Input.GetKey(KeyCode.Z) && !Input.GetKey(KeyCode.X) && !Input.GetKey(KeyCode.C)){
+	if(((peredvijv2.osy == 0)) && !Input.GetKey(KeyCode.Z) && !Input.GetKey(KeyCode.X) && !Input.GetKey(KeyCode.Q) && !Input.GetKey(KeyCode.E) && !Input.GetKey(KeyCode.C)){
 				vniz = Mathf.Lerp(vniz,0,Time.deltaTime * 5f);
 				anim.SetFloat("vniz",vniz);
 			}
@@ -500,7 +500,7 @@ if(anim.GetCurrentAnimatorStateInfo(0).IsTag("idle")||anim.GetCurrentAnimatorSta
 					combo1 = 0;
 					anim.SetBool("combo1",false);
 				};
-				if(cb11){
+				if(cb11 && sensupravnogi.left){
 					time = 0f;
 					combo1 = combo1 +1;
 					cb11 = false;
@@ -547,8 +547,8 @@ if(anim.GetCurrentAnimatorStateInfo(0).IsTag("idle")||anim.GetCurrentAnimatorSta
 					}
 			}
 	}
-	// Only the fighter named player1 sets catch from R or both right sensors.
-	if((Input.GetKey(KeyCode.R)|| ( sensupravruki.right && sensupravnogi.right)) && name == "player1"){
+	// Only the local fighter sets catch from R or both right sensors.
+	if((Input.GetKey(KeyCode.R)|| ( sensupravruki.right && sensupravnogi.right)) && ((name == "player1" && !Network.isClient) || (Network.isClient && name == "player2"))){
 			anim.SetBool("catch",true);
 	}else{
 		anim.SetBool("catch",false);

@@ -56,7 +56,7 @@ public class MartinCatch : MonoBehaviour
         // units from clamp3. MatchTarget brings the left foot to the opponent's head by 0.42 of
         // the clip. The opponent starts its half at the same normalized time so both stay in step.
         // Colliders and clamping go off while the bodies overlap.
-        if (sta.IsName("Base.catch[plechi-blansh]-salt1") && Vector3.Distance(anim.transform.position, animop.transform.position) <= 2 && sta.normalizedTime <= 0.45f && !anim.IsInTransition(0) && Vector3.Distance(animop.transform.position, clamp3.position) > 7f)
+        if (sta.IsName("Base.catch[plechi-blansh]-salt1") && Vector3.Distance(anim.transform.position, animop.transform.position) <= 2 && sta.normalizedTime <= 0.45f && !ham && !anim.IsInTransition(0) && Vector3.Distance(animop.transform.position, clamp3.position) > 7f)
         {
             anim.MatchTarget(
                               animop.GetBoneTransform(HumanBodyBones.Head).position,

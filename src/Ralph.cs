@@ -185,7 +185,7 @@ public class Ralph : MonoBehaviour {
 			vpered = Mathf.Lerp(vpered, -0.5f, Time.deltaTime*15);
 			anim.SetFloat("vperedfl", vpered);
 		}
-		if(peredvijv2.osy<-0.2f && peredvijv2.osx>0.49f && peredvijv2.usl || Input.GetKey(KeyCode.E))
+		if(peredvijv2.osy<-0.2f && peredvijv2.osx>0.51f && peredvijv2.usl || Input.GetKey(KeyCode.E))
 		{
 			vniz = Mathf.Lerp(vniz, -1, Time.deltaTime*15);
 			anim.SetFloat("vniz", vniz);
@@ -212,7 +212,7 @@ public class Ralph : MonoBehaviour {
 				anim.SetFloat("vperedfl", vpered);
 			}
 			// vniz decays toward 0 at deltaTime*5, slower than the deltaTime*15 that drives it.
-			if(peredvijv2.osy==0 && !Input.GetKey(KeyCode.Z) && !Input.GetKey(KeyCode.X) && !Input.GetKey(KeyCode.C))
+			if(peredvijv2.osy==0 && !Input.GetKey(KeyCode.Z) && !Input.GetKey(KeyCode.X) && !Input.GetKey(KeyCode.Q) && !Input.GetKey(KeyCode.E) && !Input.GetKey(KeyCode.C))
 			{	
 				vniz = Mathf.Lerp(vniz, 0, Time.deltaTime*5);
 				anim.SetFloat("vniz", vniz);
@@ -350,9 +350,9 @@ public class Ralph : MonoBehaviour {
         }
         if(((Input.GetKey(KeyCode.R)||(sensupravruki.right && sensupravnogi.right))))
         {
-			// Only player1 can set catch from this input; the other fighter's catch stays false
-			// here.
-			if(name=="player1")
+			// Only the local fighter can set catch from this input; the other fighter's catch
+			// stays false here.
+			if((name=="player1"&&!Network.isClient)||(Network.isClient&&name=="player2"))
 			{
             anim.SetBool("catch", true);
 			}
@@ -374,7 +374,7 @@ public class Ralph : MonoBehaviour {
 		}
 		if(((Input.GetKey(KeyCode.B)) || (peredvijv2.centre && ((sensupravruki.centre)||(sensupravnogi.centre)))))
 		{
-			if(name=="player1")
+			if((name=="player1"&&!Network.isClient)||(Network.isClient&&name=="player2"))
 			{
 			if(state.IsTag("idle")||state.IsTag("blok"))
 			{

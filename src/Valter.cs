@@ -159,7 +159,7 @@ public class Valter : MonoBehaviour
 			vpered=Mathf.Lerp (vpered,-0.5f,Time.deltaTime*15);
 			anim.SetFloat("vperedfl",vpered);
 		}
-		if (peredvijv2.osy<-0.2f && peredvijv2.osx>0.49f && peredvijv2.usl==true || Input.GetKey(KeyCode.E)){
+		if (peredvijv2.osy<-0.2f && peredvijv2.osx>0.51f && peredvijv2.usl==true || Input.GetKey(KeyCode.E)){
 			vniz=Mathf.Lerp (vniz,-1,Time.deltaTime*15);
 			anim.SetFloat("vniz",vniz);
 			vpered=Mathf.Lerp (vpered,2,Time.deltaTime*15);
@@ -181,7 +181,7 @@ public class Valter : MonoBehaviour
 			vpered=Mathf.Lerp (vpered,0.5f,Time.deltaTime*15);
 			anim.SetFloat("vperedfl",vpered);
 		}
-		if (peredvijv2.osy==0 && Input.GetKey(KeyCode.Z)==false && Input.GetKey(KeyCode.X)==false && Input.GetKey(KeyCode.C)==false){
+		if (peredvijv2.osy==0 && Input.GetKey(KeyCode.Z)==false && Input.GetKey(KeyCode.X)==false && Input.GetKey(KeyCode.Q)==false && Input.GetKey(KeyCode.E)==false && Input.GetKey(KeyCode.C)==false){
 			// Crouch and jump input eases back to 0 three times slower than it rises.
 			vniz=Mathf.Lerp (vniz,0,Time.deltaTime*5);
 			anim.SetFloat("vniz",vniz);
@@ -287,7 +287,7 @@ public class Valter : MonoBehaviour
 		
 		}
 
-		if ((Input.GetKey(KeyCode.R) || sensupravruki.right==true && sensupravnogi.right==true) && base.name=="player1"){
+		if ((Input.GetKey(KeyCode.R) || sensupravruki.right==true && sensupravnogi.right==true) && (base.name=="player1" && !Network.isClient || Network.isClient && base.name=="player2")){
 			anim.SetBool("catch"  , true);
 		}
 		else {anim.SetBool("catch"  , false);
@@ -300,7 +300,7 @@ public class Valter : MonoBehaviour
 		    || state.IsTag("idle")){bloktime=0;zadraltime=0;}
 		
 		
-		if ((Input.GetKey(KeyCode.B) || peredvijv2.centre==true && (sensupravruki.centre==true || sensupravnogi.centre==true)) && base.name=="player1") 
+		if ((Input.GetKey(KeyCode.B) || peredvijv2.centre==true && (sensupravruki.centre==true || sensupravnogi.centre==true)) && (base.name=="player1" && !Network.isClient || Network.isClient && base.name=="player2")) 
 		{
 			if (state.IsTag("idle") || state.IsTag("blok"))
 			{

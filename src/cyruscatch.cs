@@ -305,7 +305,7 @@ public class cyruscatch : MonoBehaviour {
 					anim.SetBool("vzglyad",false);
 					portal.transform.localScale=Vector3.Lerp(portal.transform.localScale,new Vector3(1,1,1), Time.deltaTime*2);
 				}
-				if(camtime>1.5&&camtime<1.6){
+				if(camtime>1.5&&camtime-Time.deltaTime<=1.5){
 					audio.PlayOneShot(beam);
 				}
 				if(camtime>3.5){						

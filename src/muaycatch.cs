@@ -334,7 +334,8 @@ public class muaycatch : MonoBehaviour
 					winn=false;
 				}
 				anim.SetInteger ("catches", 0);
-				animop.SetInteger ("catches", 0);
+				// While ef is clear, the opponent keeps the blow's 102.
+				if (ef) animop.SetInteger ("catches", 0);
 			}
 			// Timed hits. Each window spawns blood once, clears ef and sends 102 to the opponent.
 			// The short window after it sends 0 and re-arms ef. A re-arm window only 0.1 s wide

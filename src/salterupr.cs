@@ -418,7 +418,7 @@ public class salterupr : MonoBehaviour {
 			}				
 			
 			
-			if( peredvijv2.osy < -0.2f && peredvijv2.osx > 0.49f && peredvijv2.usl || Input.GetKey(KeyCode.E))
+			if( peredvijv2.osy < -0.2f && peredvijv2.osx > 0.51f && peredvijv2.usl || Input.GetKey(KeyCode.E))
 			{				
 				vniz =  Mathf.Lerp(vniz,-1f,Time.deltaTime *5);
 				anim.SetFloat("vniz", vniz);
@@ -467,8 +467,8 @@ public class salterupr : MonoBehaviour {
 
 				}
 			
-			// vniz eases back only when osy is exactly zero and Z, X and C are released.
-			if( peredvijv2.osy == 0.0f && !Input.GetKey(KeyCode.Z) && !Input.GetKey(KeyCode.X) && !Input.GetKey(KeyCode.C))
+			// vniz eases back only when osy is exactly zero and Z, X, Q, E and C are released.
+			if( peredvijv2.osy == 0.0f && !Input.GetKey(KeyCode.Z) && !Input.GetKey(KeyCode.X) && !Input.GetKey(KeyCode.Q) && !Input.GetKey(KeyCode.E) && !Input.GetKey(KeyCode.C))
 				{				
 					vniz =  Mathf.Lerp(vniz,0f,Time.deltaTime *5);
 					anim.SetFloat("vniz", vniz);
@@ -703,7 +703,7 @@ public class salterupr : MonoBehaviour {
 				}
 			
 		
-			if (cb11)
+			if (cb11 && sensupravnogi.left)
 					{
 					time = 0;
 					combo1 += 1;
@@ -780,8 +780,8 @@ public class salterupr : MonoBehaviour {
 			
 		}
 		
-		// && binds first: R alone, or both right sensors.
-		if(Input.GetKey(KeyCode.R) || sensupravruki.right && sensupravnogi.right)
+		// && binds first: R alone, or both right sensors, for the local fighter only.
+		if((Input.GetKey(KeyCode.R) || sensupravruki.right && sensupravnogi.right) && (name == "player1" && !Network.isClient || Network.isClient && name == "player2"))
 			{				
 				anim.SetBool("catch",true);
 			}
@@ -799,7 +799,7 @@ public class salterupr : MonoBehaviour {
 		
 		
 		
-		if(Input.GetKey(KeyCode.B) || peredvijv2.centre && (sensupravruki.centre || sensupravnogi.centre))
+		if((Input.GetKey(KeyCode.B) || peredvijv2.centre && (sensupravruki.centre || sensupravnogi.centre)) && (name == "player1" && !Network.isClient || Network.isClient && name == "player2"))
 			{				
 				
 				if(anim.GetCurrentAnimatorStateInfo(0).IsTag("idle") || anim.GetCurrentAnimatorStateInfo(0).IsTag("blok"))

@@ -473,7 +473,7 @@ public class undercatch : MonoBehaviour {
 					
 				}
 				
-				if (camtime>2.4&&camtime<2.5){
+				if (camtime>2.4&&camtime-Time.deltaTime<=2.4){
 					
 					animop.audio.clip=choke;
 					animop.audio.Play();
@@ -519,8 +519,9 @@ public class undercatch : MonoBehaviour {
 					
 				}
 				
-				// After 7 s, camera control is handed back and the win flags reset; setting ef2
-				// true lets the next win spawn its grave again.
+				// After 7 s, camera control is handed back, the grave goes, the spine colliders
+				// come back and the win flags reset; setting ef2 true lets the next win spawn its
+				// grave again.
 				if (camtime>=7){
 				
 				animop.SetBool("vzglyad", true);
@@ -536,6 +537,11 @@ public class undercatch : MonoBehaviour {
 				ef2=true;
 					
 				winn=false;
+				
+				Destroy(grave);
+				
+				GameObject.Find(animop.name+"/Bip01/Bip01 Pelvis/Bip01 Spine/Bip01 Spine1/Bip01 Spine2/Bip01 Spine3").collider.enabled=true;
+				GameObject.Find(anim.name+"/Bip01/Bip01 Pelvis/Bip01 Spine/Bip01 Spine1/Bip01 Spine2/Bip01 Spine3").collider.enabled=true;
 				
 				}
 				

@@ -78,6 +78,9 @@ public class FightTests
 	{
 		Open("--p1", controller, "--p1catch", "MartinCatch");
 		Fight();
+		// The stick's top centre lies in the dead band: the fighter does not walk.
+		Program.Run("touch 160,460 10");
+		Assert.Equal(0.5f, P1.GetFloat("vperedfl"), 2);
 		Host.KeyDown(KeyCode.D);
 		Host.Frames(10);
 		Host.KeyUp(KeyCode.D);
@@ -98,6 +101,23 @@ public class FightTests
 		Host.Frames(20);
 		Assert.Equal("Base.jab-right-v2", P1.CurrentState);
 		Assert.Equal("hit", Limb("player1", "Bip01 R Hand"));
+		// A held Q takes vniz all the way down.
+		Host.KeyDown(KeyCode.Q);
+		Host.Frames(40);
+		Assert.True(P1.GetFloat("vniz") < -0.9f, "vniz " + P1.GetFloat("vniz"));
+	}
+
+	[Fact]
+	public void GrabAndBlockKeysLeaveAFighterThatIsNotDrivenHereAlone()
+	{
+		Open("--p1", "Edmond", "--p2", "salterupr");
+		Fight();
+		Apart(0.8f);
+		Press(KeyCode.R);
+		Host.KeyDown(KeyCode.B);
+		Host.Frames(10);
+		Assert.False(P2.GetBool("blok"));
+		Assert.False(Played("player2", "catches.catch-fire"));
 	}
 
 	[Theory]
@@ -205,6 +225,19 @@ public class FightTests
 	}
 
 	[Fact]
+	public void UndercatchsVictoryTakesItsGraveAwayAndGivesTheSpinesBackAfterSevenSeconds()
+	{
+		Open("--p1", "Edmond", "--p1catch", "undercatch");
+		Fight();
+		Press(KeyCode.N);
+		Host.Frames(120);
+		Assert.Contains(Host.Objects, o => o.name == "graves" && o.transform.parent == null);
+		Host.Frames(450);
+		Assert.DoesNotContain(Host.Objects, o => o.name == "graves" && o.transform.parent == null);
+		Assert.True(Host.Objects.Where(o => o.name == "Bip01 Spine3").All(o => o.collider.enabled));
+	}
+
+	[Fact]
 	public void MuaycatchsLoserTakesEachBlowLyingDownAndStaysDown()
 	{
 		Open("--p1", "Edmond", "--p1catch", "muaycatch");
@@ -282,7 +315,7 @@ public class FightTests
 		Apart(1.5f);
 		Press(KeyCode.Minus);
 		Host.Frames(10);
-		Assert.True(Played("player2", "catches.catch[plechi-blansh]-salt2"));
+		Assert.Equal(1, Host.Log.Count(l => l == "player2 plays catches.catch[plechi-blansh]-salt2"));
 		Assert.False(P1.collider.enabled || P2.collider.enabled || playersclam.clamp);
 		Host.Frames(20);
 		Assert.True(Vector3.Distance(P1.GetBoneTransform(HumanBodyBones.LeftFoot).position, P2.GetBoneTransform(HumanBodyBones.Head).position) < 0.1f);

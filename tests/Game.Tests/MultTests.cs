@@ -82,6 +82,9 @@ public class MultTests
 			Assert.True(other.Saw("player1 plays Base.jab-right-v2"));
 			other.Send("show player2");
 			other.Until(() => other.Saw(" hp=90,"));
+			// The joiner's grab key grabs with its own fighter.
+			other.Send("hold R 3");
+			other.Until(() => other.Saw("player2 plays catches.catch-fire"));
 		}
 	}
 

@@ -107,6 +107,7 @@ public class StartTests : StartRun
 		Assert.Equal(1, PlayerPrefs.GetInt("uprav"));
 		Run("press No", "frames 2");
 		Assert.NotNull(GameObject.Find("Arcade"));
+		Assert.False(Logged("NullReferenceException"));
 		Assert.DoesNotContain(Host.Drawn, d => d.Kind == "Window");
 		Run("quit");
 

@@ -52,6 +52,18 @@ public class TouchTests
 		Assert.Equal(1, Plays("Base.backstab"));
 	}
 
+	[Theory]
+	[InlineData("Martin")]
+	[InlineData("salterupr")]
+	public void KickPadComboOfLeftRightLeftNeedsEachStepWithinASecond(string controller)
+	{
+		Open(controller);
+		Run("touch " + KickL + " 3", "frames 120", "touch " + Kick + " 3", "frames 20", "touch " + KickL + " 3", "frames 120");
+		Assert.Equal(0, Plays("Base.pronosniylevoyrukoy"));
+		Run("touch " + KickL + " 3", "frames 20", "touch " + Kick + " 3", "frames 20", "touch " + KickL + " 3", "frames 60");
+		Assert.Equal(1, Plays("Base.pronosniylevoyrukoy"));
+	}
+
 	[Fact]
 	public void AHeldPadStrikesOnceAndBothRightHalvesTogetherGrabWithoutAStrike()
 	{
