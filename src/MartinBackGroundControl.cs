@@ -16,8 +16,7 @@ public class MartinBackGroundControl : MonoBehaviour
 	}
 	protected void Update()
 	{
-		Transform transform = this.grusha;
-		this.my.LookAt(new Vector3(transform.position.x, this.my.position.y, transform.position.z));
+		this.my.LookAt(new Vector3(this.grusha.position.x, this.my.position.y, this.grusha.position.z));
 		if (Vector3.Distance(this.my.position, this.grusha.position) < 2.5f)
 		{
 			this.anim.SetBool("rast", true);

@@ -38,12 +38,12 @@ public class MultiAnimInfo : MonoBehaviour
 	/// <summary>
 	/// Hash of the state last looked up in animInfo; a different current hash starts a new lookup.
 	/// </summary>
-	private int curentStateName;
+	private int lookedUpStateHash;
 	/// <summary>
 	/// Hash of the state in which the last combo step was taken, so that only one step is taken per
 	/// state; reset to 0 when Idle is next.
 	/// </summary>
-	private int curentStateName2;
+	private int comboStepStateHash;
 	public AnimInfo currentStateAnimInfo;
 	public AnimInfo nextStateAnimInfo;
 	/// <summary>
@@ -98,11 +98,11 @@ public class MultiAnimInfo : MonoBehaviour
 		this.state = this.anim.GetCurrentAnimatorStateInfo(0);
 		this.nextstate = this.anim.GetNextAnimatorStateInfo(0);
 		this.state = this.anim.GetCurrentAnimatorStateInfo(0);
-		bool flag = this.anim.IsInTransition(0);
+		bool inTransition = this.anim.IsInTransition(0);
 		// A one-shot state past 98% and outside a transition is cross-faded to Idle over 0.2. The
 		// stored hash makes this fire once per state, and entering Idle refreshes it. DIE and
 		// states tagged Ulet are left on their last frame.
-		if (this.state.normalizedTime > 0.98f && !this.state.loop && !flag && (int)this.state.nameHash != this.currentStateNameHash && !this.state.IsName("DIE") && !this.state.IsTag("Ulet"))
+		if (this.state.normalizedTime > 0.98f && !this.state.loop && !inTransition && this.state.nameHash != this.currentStateNameHash && !this.state.IsName("DIE") && !this.state.IsTag("Ulet"))
 		{
 			this.anim.CrossFade("Idle", 0.2f, 0, 0f);
 			this.currentStateNameHash = this.state.nameHash;
@@ -111,62 +111,62 @@ public class MultiAnimInfo : MonoBehaviour
 		{
 			this.currentStateNameHash = this.state.nameHash;
 		}
-		bool flag2 = false;
-		bool flag3 = false;
+		bool foundRow = false;
+		bool lookedUp = false;
 		// A lookup runs when the state changes, or once when a transition begins. A matching
 		// current state fills currentStateAnimInfo, and a matching next state fills
 		// nextStateAnimInfo.
-		if (this.curentStateName != this.state.nameHash || (flag && this.TransGo))
+		if (this.lookedUpStateHash != this.state.nameHash || (inTransition && this.TransGo))
 		{
 			for (int i = 0; i < this.animInfo.Count; i++)
 			{
 				if (this.state.nameHash.Equals(this.animInfo[i].StateNameHash))
 				{
 					this.currentStateAnimInfo = this.animInfo[i];
-					flag2 = true;
+					foundRow = true;
 				}
 				else if (this.nextstate.nameHash.Equals(this.animInfo[i].StateNameHash))
 				{
 					this.nextStateAnimInfo = this.animInfo[i];
 				}
 			}
-			this.curentStateName = this.state.nameHash;
+			this.lookedUpStateHash = this.state.nameHash;
 			this.TransGo = false;
-			flag3 = true;
+			lookedUp = true;
 		}
-		bool flag4 = false;
+		bool noWindow = false;
 		// These two states have no hit window of their own; the flag keeps them out of the window
 		// test and out of the clearing branch below.
 		if (this.state.IsName("pronosniylevoyrukoy") || this.state.IsName("pronosniypravoyrukoy"))
 		{
-			flag4 = true;
+			noWindow = true;
 		}
 		// When neither state has a table row, they tag the right or left arm once on entry and set
 		// the opponent's "front", without invoking any window.
-		if (!flag2 && flag3)
+		if (!foundRow && lookedUp)
 		{
 			if (this.state.IsName("pronosniypravoyrukoy"))
 			{
 				this.pruka();
 				this.animop.SetBool("front", true);
-				flag2 = true;
+				foundRow = true;
 			}
 			else if (this.state.IsName("pronosniylevoyrukoy"))
 			{
 				this.lruka();
 				this.animop.SetBool("front", true);
-				flag2 = true;
+				foundRow = true;
 			}
 		}
 		// A new state with no row and no special case uses nullAnimInfo, so the window test reads
 		// its default zero bounds.
-		if (!flag2 && flag3)
+		if (!foundRow && lookedUp)
 		{
 			this.currentStateAnimInfo = this.nullAnimInfo;
 		}
 		// Outside a transition the next-state info is reset and TransGo is armed again for the
 		// next transition.
-		if (!flag)
+		if (!inTransition)
 		{
 			this.nextStateAnimInfo = this.nullAnimInfo;
 			this.TransGo = true;
@@ -177,7 +177,7 @@ public class MultiAnimInfo : MonoBehaviour
 		// normalizedTime passes 1, which covers states held on their last frame.
 		if ((normalizedTime >= this.currentStateAnimInfo.starthit && normalizedTime <= this.currentStateAnimInfo.endhit) || (normalizedTime > 1f && this.currentStateAnimInfo.StateName != "NullState"))
 		{
-			if (!flag4)
+			if (!noWindow)
 			{
 				for (int j = 0; j < this.sides.Count; j++)
 				{
@@ -195,7 +195,7 @@ public class MultiAnimInfo : MonoBehaviour
 				base.Invoke(this.currentStateAnimInfo.konech, 0f);
 			}
 		}
-		else if (!flag4)
+		else if (!noWindow)
 		{
 			this.nothing();
 		}
@@ -207,25 +207,25 @@ public class MultiAnimInfo : MonoBehaviour
 		}
 		if (this.cmb.Count > 0)
 		{
-			bool flag5 = false;
+			bool canChain = false;
 			// The current state can chain into a combo when one of its transitions has a Property
 			// containing "hits".
 			for (int k = 0; k < this.currentStateAnimInfo.transist.Count; k++)
 			{
 				if (this.currentStateAnimInfo.transist[k].Property.Contains("hits"))
 				{
-					flag5 = true;
+					canChain = true;
 				}
 			}
-			if (flag5 || this.state.IsName("Base.Idle") || this.state.IsTag("idle2"))
+			if (canChain || this.state.IsName("Base.Idle") || this.state.IsTag("idle2"))
 			{
 				// Takes at most one step per state. With the queue [(a,1),(b,2)] in Idle, it sets
 				// a=1 and removes that step; the block below then writes b=2 at once and keeps it
 				// queued.
-				if (this.curentStateName2 != this.state.nameHash)
+				if (this.comboStepStateHash != this.state.nameHash)
 				{
 					this.anim.SetInteger(this.cmb[0].Property, this.cmb[0].Value);
-					this.curentStateName2 = this.state.nameHash;
+					this.comboStepStateHash = this.state.nameHash;
 					this.cmb.RemoveAt(0);
 				}
 			}
@@ -242,7 +242,7 @@ public class MultiAnimInfo : MonoBehaviour
 		if (this.nextstate.IsName("Base.Idle"))
 		{
 			this.cmb = new List<ComboEd>();
-			this.curentStateName2 = 0;
+			this.comboStepStateHash = 0;
 		}
 	}
 	/// <summary>
@@ -264,25 +264,19 @@ public class MultiAnimInfo : MonoBehaviour
 	/// </summary>
 	private void pruka()
 	{
-		GameObject[] array = GameObject.FindGameObjectsWithTag("empty");
-		GameObject[] array2 = array;
-		for (int i = 0; i < array2.Length; i++)
+		foreach (GameObject obj in GameObject.FindGameObjectsWithTag("empty"))
 		{
-			GameObject gameObject = array2[i];
-			if (gameObject.transform.IsChildOf(this.pravayaruka))
+			if (obj.transform.IsChildOf(this.pravayaruka))
 			{
-				gameObject.tag = "hit";
-				this.Konech = gameObject.transform;
+				obj.tag = "hit";
+				this.Konech = obj.transform;
 			}
 		}
-		GameObject[] array3 = GameObject.FindGameObjectsWithTag("hit");
-		GameObject[] array4 = array3;
-		for (int j = 0; j < array4.Length; j++)
+		foreach (GameObject obj in GameObject.FindGameObjectsWithTag("hit"))
 		{
-			GameObject gameObject2 = array4[j];
-			if (!gameObject2.transform.IsChildOf(this.pravayaruka) && gameObject2.transform.IsChildOf(base.transform))
+			if (!obj.transform.IsChildOf(this.pravayaruka) && obj.transform.IsChildOf(base.transform))
 			{
-				gameObject2.tag = "empty";
+				obj.tag = "empty";
 			}
 		}
 	}
@@ -291,25 +285,19 @@ public class MultiAnimInfo : MonoBehaviour
 	/// </summary>
 	private void lruka()
 	{
-		GameObject[] array = GameObject.FindGameObjectsWithTag("empty");
-		GameObject[] array2 = array;
-		for (int i = 0; i < array2.Length; i++)
+		foreach (GameObject obj in GameObject.FindGameObjectsWithTag("empty"))
 		{
-			GameObject gameObject = array2[i];
-			if (gameObject.transform.IsChildOf(this.levayaruka))
+			if (obj.transform.IsChildOf(this.levayaruka))
 			{
-				gameObject.tag = "hit";
-				this.Konech = gameObject.transform;
+				obj.tag = "hit";
+				this.Konech = obj.transform;
 			}
 		}
-		GameObject[] array3 = GameObject.FindGameObjectsWithTag("hit");
-		GameObject[] array4 = array3;
-		for (int j = 0; j < array4.Length; j++)
+		foreach (GameObject obj in GameObject.FindGameObjectsWithTag("hit"))
 		{
-			GameObject gameObject2 = array4[j];
-			if (!gameObject2.transform.IsChildOf(this.levayaruka) && gameObject2.transform.IsChildOf(base.transform))
+			if (!obj.transform.IsChildOf(this.levayaruka) && obj.transform.IsChildOf(base.transform))
 			{
-				gameObject2.tag = "empty";
+				obj.tag = "empty";
 			}
 		}
 	}
@@ -318,25 +306,19 @@ public class MultiAnimInfo : MonoBehaviour
 	/// </summary>
 	private void pnoga()
 	{
-		GameObject[] array = GameObject.FindGameObjectsWithTag("empty");
-		GameObject[] array2 = array;
-		for (int i = 0; i < array2.Length; i++)
+		foreach (GameObject obj in GameObject.FindGameObjectsWithTag("empty"))
 		{
-			GameObject gameObject = array2[i];
-			if (gameObject.transform.IsChildOf(this.pravayanoga))
+			if (obj.transform.IsChildOf(this.pravayanoga))
 			{
-				gameObject.tag = "hit";
-				this.Konech = gameObject.transform;
+				obj.tag = "hit";
+				this.Konech = obj.transform;
 			}
 		}
-		GameObject[] array3 = GameObject.FindGameObjectsWithTag("hit");
-		GameObject[] array4 = array3;
-		for (int j = 0; j < array4.Length; j++)
+		foreach (GameObject obj in GameObject.FindGameObjectsWithTag("hit"))
 		{
-			GameObject gameObject2 = array4[j];
-			if (!gameObject2.transform.IsChildOf(this.pravayanoga) && gameObject2.transform.IsChildOf(base.transform))
+			if (!obj.transform.IsChildOf(this.pravayanoga) && obj.transform.IsChildOf(base.transform))
 			{
-				gameObject2.tag = "empty";
+				obj.tag = "empty";
 			}
 		}
 	}
@@ -345,25 +327,19 @@ public class MultiAnimInfo : MonoBehaviour
 	/// </summary>
 	private void lnoga()
 	{
-		GameObject[] array = GameObject.FindGameObjectsWithTag("empty");
-		GameObject[] array2 = array;
-		for (int i = 0; i < array2.Length; i++)
+		foreach (GameObject obj in GameObject.FindGameObjectsWithTag("empty"))
 		{
-			GameObject gameObject = array2[i];
-			if (gameObject.transform.IsChildOf(this.levayanoga))
+			if (obj.transform.IsChildOf(this.levayanoga))
 			{
-				gameObject.tag = "hit";
-				this.Konech = gameObject.transform;
+				obj.tag = "hit";
+				this.Konech = obj.transform;
 			}
 		}
-		GameObject[] array3 = GameObject.FindGameObjectsWithTag("hit");
-		GameObject[] array4 = array3;
-		for (int j = 0; j < array4.Length; j++)
+		foreach (GameObject obj in GameObject.FindGameObjectsWithTag("hit"))
 		{
-			GameObject gameObject2 = array4[j];
-			if (!gameObject2.transform.IsChildOf(this.levayanoga) && gameObject2.transform.IsChildOf(base.transform))
+			if (!obj.transform.IsChildOf(this.levayanoga) && obj.transform.IsChildOf(base.transform))
 			{
-				gameObject2.tag = "empty";
+				obj.tag = "empty";
 			}
 		}
 	}
@@ -372,25 +348,19 @@ public class MultiAnimInfo : MonoBehaviour
 	/// </summary>
 	private void dnoga()
 	{
-		GameObject[] array = GameObject.FindGameObjectsWithTag("empty");
-		GameObject[] array2 = array;
-		for (int i = 0; i < array2.Length; i++)
+		foreach (GameObject obj in GameObject.FindGameObjectsWithTag("empty"))
 		{
-			GameObject gameObject = array2[i];
-			if (gameObject.transform.IsChildOf(this.levayanoga) || gameObject.transform.IsChildOf(this.pravayanoga))
+			if (obj.transform.IsChildOf(this.levayanoga) || obj.transform.IsChildOf(this.pravayanoga))
 			{
-				gameObject.tag = "hit";
-				this.Konech = gameObject.transform;
+				obj.tag = "hit";
+				this.Konech = obj.transform;
 			}
 		}
-		GameObject[] array3 = GameObject.FindGameObjectsWithTag("hit");
-		GameObject[] array4 = array3;
-		for (int j = 0; j < array4.Length; j++)
+		foreach (GameObject obj in GameObject.FindGameObjectsWithTag("hit"))
 		{
-			GameObject gameObject2 = array4[j];
-			if (!gameObject2.transform.IsChildOf(this.levayanoga) && !gameObject2.transform.IsChildOf(this.pravayanoga) && gameObject2.transform.IsChildOf(base.transform))
+			if (!obj.transform.IsChildOf(this.levayanoga) && !obj.transform.IsChildOf(this.pravayanoga) && obj.transform.IsChildOf(base.transform))
 			{
-				gameObject2.tag = "empty";
+				obj.tag = "empty";
 			}
 		}
 	}
@@ -399,25 +369,19 @@ public class MultiAnimInfo : MonoBehaviour
 	/// </summary>
 	private void head()
 	{
-		GameObject[] array = GameObject.FindGameObjectsWithTag("empty");
-		GameObject[] array2 = array;
-		for (int i = 0; i < array2.Length; i++)
+		foreach (GameObject obj in GameObject.FindGameObjectsWithTag("empty"))
 		{
-			GameObject gameObject = array2[i];
-			if (gameObject.transform.IsChildOf(this.golova))
+			if (obj.transform.IsChildOf(this.golova))
 			{
-				gameObject.tag = "hit";
-				this.Konech = gameObject.transform;
+				obj.tag = "hit";
+				this.Konech = obj.transform;
 			}
 		}
-		GameObject[] array3 = GameObject.FindGameObjectsWithTag("hit");
-		GameObject[] array4 = array3;
-		for (int j = 0; j < array4.Length; j++)
+		foreach (GameObject obj in GameObject.FindGameObjectsWithTag("hit"))
 		{
-			GameObject gameObject2 = array4[j];
-			if (!gameObject2.transform.IsChildOf(this.golova) && gameObject2.transform.IsChildOf(base.transform))
+			if (!obj.transform.IsChildOf(this.golova) && obj.transform.IsChildOf(base.transform))
 			{
-				gameObject2.tag = "empty";
+				obj.tag = "empty";
 			}
 		}
 	}
@@ -427,14 +391,11 @@ public class MultiAnimInfo : MonoBehaviour
 	/// </summary>
 	private void nothing()
 	{
-		GameObject[] array = GameObject.FindGameObjectsWithTag("hit");
-		GameObject[] array2 = array;
-		for (int i = 0; i < array2.Length; i++)
+		foreach (GameObject obj in GameObject.FindGameObjectsWithTag("hit"))
 		{
-			GameObject gameObject = array2[i];
-			if (gameObject.transform.IsChildOf(base.transform))
+			if (obj.transform.IsChildOf(base.transform))
 			{
-				gameObject.tag = "empty";
+				obj.tag = "empty";
 				this.Konech = null;
 			}
 		}

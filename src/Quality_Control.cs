@@ -82,7 +82,7 @@ public class Quality_Control : MonoBehaviour
 		}
 		this.TextLoad.guiText.fontSize = Screen.width / 16;
 		// Integer division keeps the text near the top left: height 1080 gives 1080/16*15 = 1005.
-		this.TextLoad.guiText.pixelOffset = new Vector2((float)(Screen.width / 26), (float)(Screen.height / 16 * 15));
+		this.TextLoad.guiText.pixelOffset = new Vector2(Screen.width / 26, Screen.height / 16 * 15);
 		if (SystemInfo.operatingSystem.Contains("Windows"))
 		{
 			if (!Quality_Control.isLite)
@@ -113,7 +113,7 @@ public class Quality_Control : MonoBehaviour
 			if (this.time > 1f)
 			{
 				this.TextLoad.guiText.fontSize = Screen.width / 16;
-				this.TextLoad.guiText.pixelOffset = new Vector2((float)(Screen.width / 26), (float)(Screen.height / 16 * 15));
+				this.TextLoad.guiText.pixelOffset = new Vector2(Screen.width / 26, Screen.height / 16 * 15);
 				this.Delta += Time.deltaTime;
 				this.frames++;
 				if (this.time > 2f && this.pr)

@@ -15,7 +15,7 @@ public class REND : MonoBehaviour
 	protected void Update()
 	{
 		this.state = this.anim.GetCurrentAnimatorStateInfo(0);
-		if (this.state.normalizedTime > 0.98f && !this.state.loop && !this.anim.IsInTransition(0) && (int)this.state.nameHash != this.currentStateNameHash)
+		if (this.state.normalizedTime > 0.98f && !this.state.loop && !this.anim.IsInTransition(0) && this.state.nameHash != this.currentStateNameHash)
 		{
 			this.anim.CrossFade("Idle", 0.2f, 0, 0f);
 			this.currentStateNameHash = this.state.nameHash;
