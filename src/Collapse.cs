@@ -127,39 +127,39 @@ public class Collapse : MonoBehaviour {
 		if ((name=="player1" && !Network.isClient) || (Network.isClient && name=="player2")){
 			if (!gamemanage.Lock){
 				// osx rests at 0.5. Values between 0.49 and 0.51 count as neutral.
-				float i1 = peredvijv2.osx;
-				float i2 = peredvijv2.osy;
-				if ((i1>0.51f && peredvijv2.usl) || Input.GetKey(KeyCode.D)){
+				float x = peredvijv2.osx;
+				float y = peredvijv2.osy;
+				if ((x>0.51f && peredvijv2.usl) || Input.GetKey(KeyCode.D)){
 					// At 60 fps the factor is 0.25, so from 0 the first frame gives 0.375.
 					vpered=Mathf.Lerp(vpered, 1.5f, Time.deltaTime*15);
 					anim.SetFloat("vperedfl", vpered);
 				}
-				if ((i1<0.49f && peredvijv2.usl) || Input.GetKey(KeyCode.A)){
+				if ((x<0.49f && peredvijv2.usl) || Input.GetKey(KeyCode.A)){
 					vpered=Mathf.Lerp(vpered, -0.5f, Time.deltaTime*15);
 					anim.SetFloat("vperedfl", vpered);
 				}
-				if ((i2<-0.2f && i1<0.49f && peredvijv2.usl) || Input.GetKey(KeyCode.Q)){
+				if ((y<-0.2f && x<0.49f && peredvijv2.usl) || Input.GetKey(KeyCode.Q)){
 					vniz=Mathf.Lerp(vniz, -1, Time.deltaTime*15);
 					anim.SetFloat("vniz", vniz);
 					
 					vpered=Mathf.Lerp(vpered, -0.5f, Time.deltaTime*15);
 					anim.SetFloat("vperedfl", vpered);
 				}
-				if ((i2<-0.2f && i1>0.51f && peredvijv2.usl) || Input.GetKey(KeyCode.E)){
+				if ((y<-0.2f && x>0.51f && peredvijv2.usl) || Input.GetKey(KeyCode.E)){
 					vniz=Mathf.Lerp(vniz, -1, Time.deltaTime*15);
 					anim.SetFloat("vniz", vniz);
 					
 					vpered=Mathf.Lerp(vpered, 2, Time.deltaTime*15);
 					anim.SetFloat("vperedfl", vpered);
 				}
-				if ((i2>0.2f && i1<0.49f && peredvijv2.usl) || Input.GetKey(KeyCode.Z)){
+				if ((y>0.2f && x<0.49f && peredvijv2.usl) || Input.GetKey(KeyCode.Z)){
 					vniz=Mathf.Lerp(vniz, 1, Time.deltaTime*15);
 					anim.SetFloat("vniz", vniz);
 					
 					vpered=Mathf.Lerp(vpered, -0.5f, Time.deltaTime*15);
 					anim.SetFloat("vperedfl", vpered);
 				}
-				if ((i2>0.2f && i1>0.51f && peredvijv2.usl) || Input.GetKey(KeyCode.C)){
+				if ((y>0.2f && x>0.51f && peredvijv2.usl) || Input.GetKey(KeyCode.C)){
 					vniz=Mathf.Lerp(vniz, 1, Time.deltaTime*15);
 					anim.SetFloat("vniz", vniz);
 					
@@ -168,11 +168,11 @@ public class Collapse : MonoBehaviour {
 				}
 
 				// A neutral stick eases vperedfl back to its standing value of 0.5.
-				if (i1==0.5f && i2==0){
+				if (x==0.5f && y==0){
 					vpered=Mathf.Lerp(vpered, 0.5f, Time.deltaTime*15);
 					anim.SetFloat("vperedfl", vpered);
 				}
-				if (i2==0 && Input.GetKey(KeyCode.Z)==false && Input.GetKey(KeyCode.X)==false && Input.GetKey(KeyCode.Q)==false && Input.GetKey(KeyCode.E)==false && Input.GetKey(KeyCode.C)==false){
+				if (y==0 && Input.GetKey(KeyCode.Z)==false && Input.GetKey(KeyCode.X)==false && Input.GetKey(KeyCode.Q)==false && Input.GetKey(KeyCode.E)==false && Input.GetKey(KeyCode.C)==false){
 					// Crouch releases three times slower than it engages.
 					vniz=Mathf.Lerp(vniz, 0, Time.deltaTime*5);
 					anim.SetFloat("vniz", vniz);
@@ -199,9 +199,9 @@ public class Collapse : MonoBehaviour {
 							muan.ComboAdd("hits",2);
 						}
 					}
-					AnimatorTransitionInfo test = anim.GetAnimatorTransitionInfo(0);
+					AnimatorTransitionInfo transition = anim.GetAnimatorTransitionInfo(0);
 					// Transitions named "off" or "of" clear the queued strikes.
-					if (test.IsUserName("off") || test.IsUserName("of")){
+					if (transition.IsUserName("off") || transition.IsUserName("of")){
 						anim.SetInteger("hits",0);
 						anim.SetInteger("hits2",0);
 					}

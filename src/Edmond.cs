@@ -188,14 +188,14 @@ public class Edmond : MonoBehaviour {
 				// Attack input is read unless both touch pads are attached.
 				if(!sensupravnogi.attach||!sensupravruki.attach) {
 
-				bool aa=false;
-				bool bb=false;
-				// aa and bb come from the animator's eased value, so a direction counts only once
-				// vpered leaves 0.43 to 0.57.
+				bool vlevo=false;
+				bool vpravo=false;
+				// vlevo and vpravo come from the animator's eased value, so a direction counts only
+				// once vpered leaves 0.43 to 0.57.
 				if (anim.GetFloat ("vperedfl")<0.43f){
-					bb=true;
+					vpravo=true;
 				}else if (anim.GetFloat ("vperedfl")>0.57f){
-					aa=true;
+					vlevo=true;
 				}
 
 			if((!sensupravruki.usl)||(Input.anyKey)){
@@ -231,7 +231,7 @@ public class Edmond : MonoBehaviour {
 						muan.ComboAdd("hits2",4);
 					}
 				}
-				if ((bb && sensupravnogi.left)||(Input.GetKeyDown(KeyCode.H)&&Input.GetKey(KeyCode.A))){
+				if ((vpravo && sensupravnogi.left)||(Input.GetKeyDown(KeyCode.H)&&Input.GetKey(KeyCode.A))){
 					// Against a rising opponent, or while this fighter is in an "Ulet" state, the
 					// kick is set directly and skips the combo queue.
 					if (animop.GetCurrentAnimatorStateInfo (0).IsName ("Base.vstal s jivota v pravo")
@@ -244,13 +244,13 @@ public class Edmond : MonoBehaviour {
 						muan.ComboAdd("hits2",5);
 					}
 				}
-				if ((bb && sensupravnogi.right)||(Input.GetKeyDown(KeyCode.J)&&Input.GetKey(KeyCode.A))){
+				if ((vpravo && sensupravnogi.right)||(Input.GetKeyDown(KeyCode.J)&&Input.GetKey(KeyCode.A))){
 					muan.ComboAdd("hits2",6);
 				}
-				if ((aa && sensupravnogi.right)||(Input.GetKeyDown(KeyCode.J)&&Input.GetKey(KeyCode.D))){
+				if ((vlevo && sensupravnogi.right)||(Input.GetKeyDown(KeyCode.J)&&Input.GetKey(KeyCode.D))){
 					muan.ComboAdd("hits2",8);
 				}
-				if ((aa && sensupravnogi.left)||(Input.GetKeyDown(KeyCode.H)&&Input.GetKey(KeyCode.D))){
+				if ((vlevo && sensupravnogi.left)||(Input.GetKeyDown(KeyCode.H)&&Input.GetKey(KeyCode.D))){
 					muan.ComboAdd("hits2",9);
 				}
 			}

@@ -73,8 +73,8 @@ public class INGAME_MENU_Lite : MonoBehaviour {
         if (cutscenes.poryadok > 3) {
             GUI.skin = skin;
             if (menu && DisplayEF.Zatemnenie() < 0.3f) {
-                bool Myb = GUI.Button(rect, string.Empty, style);
-                if (Myb || menu_active) {
+                bool pressed = GUI.Button(rect, string.Empty, style);
+                if (pressed || menu_active) {
                     menu = false;
                     if (DisplayEF.Zatemnenie() < 0.35f)
                         if (DisplayEF.Loading) {
@@ -96,7 +96,7 @@ public class INGAME_MENU_Lite : MonoBehaviour {
                 }
                 // Only the player who pressed the button sends the pause and owns myPause, and
                 // only that player gets the Resume button in gamMult.
-                if (Myb && Viborpers_Lite.rejim == "mult") {
+                if (pressed && Viborpers_Lite.rejim == "mult") {
                     // Buffered RPCs are also replayed to players who connect later.
                     networkView.RPC("PAUSE", RPCMode.OthersBuffered, true);
                     myPause = true;

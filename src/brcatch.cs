@@ -384,7 +384,7 @@ public class brcatch : MonoBehaviour {
 					winn = false;
 					// A time scale of 0.001 nearly freezes the game, and FixedUpdate then runs
 					// about a thousand times less often in real time.
-					Time.timeScale = 1.0e-3f;
+					Time.timeScale = 0.001f;
 				}
 
 

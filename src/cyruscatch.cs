@@ -215,8 +215,7 @@ public class cyruscatch : MonoBehaviour {
 						camm.position=cam3.position;
 						camm.LookAt(anim.GetBoneTransform(HumanBodyBones.Hips).position);
 						awake=false;
-						Renderer[] asds = anim.GetComponentsInChildren<Renderer>();
-						foreach (Renderer search in asds) {
+						foreach (Renderer search in anim.GetComponentsInChildren<Renderer>()) {
 							search.renderer.enabled=true;	
 						}
 					}

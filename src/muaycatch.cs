@@ -204,8 +204,7 @@ public class muaycatch : MonoBehaviour
 					camm.position = cam1.position;
 					camm.LookAt (anim.GetBoneTransform (HumanBodyBones.Hips).position);
 					awake = false;
-					Renderer[] asds = anim.GetComponentsInChildren<Renderer> ();
-					foreach (Renderer search in asds) {
+					foreach (Renderer search in anim.GetComponentsInChildren<Renderer>()) {
 						search.renderer.enabled = true;	
 					}
 				}
