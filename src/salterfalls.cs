@@ -45,8 +45,8 @@ public class salterfalls : MonoBehaviour {
 				bone_dist = Mathf.Min(bone_dist, d.magnitude);
 			}
 		}
-		bool hit2 = bone_dist <= reach;
-		if (hit2 && !hitState){
+		bool inReach = bone_dist <= reach;
+		if (inReach && !hitState){
 			// Hits cost hp only while the fight is on, not in the intros or after the end. In mult
 			// only the side that owns this fighter takes them; its Animator's view carries hp over.
 			if (!NeUdar && cutscenes.poryadok > 5 && !gamemanage.Lock && (Viborpers.rejim != "mult" || networkView.isMine)){
@@ -54,6 +54,6 @@ public class salterfalls : MonoBehaviour {
 			}
 			SendMessage("Ill", SendMessageOptions.DontRequireReceiver);
 		}
-		hitState = hit2;
+		hitState = inReach;
 	}
 }

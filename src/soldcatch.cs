@@ -202,8 +202,7 @@ public class soldcatch : MonoBehaviour {
 					camm.position = cam4.position;
 					camm.LookAt(anim.GetBoneTransform(HumanBodyBones.Hips).position);
 					awake = false;
-					Renderer[] rens = anim.GetComponentsInChildren<Renderer>();
-					foreach(Renderer ren in rens){
+					foreach(Renderer ren in anim.GetComponentsInChildren<Renderer>()){
 						ren.renderer.enabled = true;
 					}
 				}

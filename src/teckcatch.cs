@@ -191,8 +191,7 @@ public class teckcatch : MonoBehaviour {
 					awake = false;
 					// All of this fighter's renderers are switched on when the intro camera
 					// starts.
-					Renderer[] renderComponents = anim.GetComponentsInChildren<Renderer>();
-					foreach(Renderer component in renderComponents) 
+					foreach(Renderer component in anim.GetComponentsInChildren<Renderer>()) 
 					{
 						component.renderer.enabled = true;
 					}

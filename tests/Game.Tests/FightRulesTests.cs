@@ -3,7 +3,7 @@ using UnityEngine;
 using Xunit;
 using static FightTests;
 
-/// <summary>The rules the fight jobs rest on: end of fight, clock, clamp, hits, block, camera, effects.</summary>
+/// <summary>The rules the fight rests on: end of fight, clock, clamp, hits, block, camera, effects.</summary>
 public class FightRulesTests
 {
 	[Theory]

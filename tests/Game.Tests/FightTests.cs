@@ -2,7 +2,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-/// <summary>The fight jobs, tried through the arena as the example builds it.</summary>
+/// <summary>The fight, tried through the arena as the example builds it.</summary>
 public class FightTests
 {
 	internal static Animator P1 { get { return GameObject.Find("player1").GetComponent<Animator>(); } }
