@@ -33,12 +33,12 @@ public class OBBNOTALLOW : MonoBehaviour
 			if (this.lang == 0)
 			{
 				this.style.fontSize = Screen.width / 42;
-				GUI.Label(new Rect((float)(Screen.width / 3) / 2.8f, (float)(Screen.height / 4) * 2.8f, (float)(Screen.width / 4 * 3), (float)Screen.height), "Не вижу кэш игры. Пожалуйста, переустановите игру с Google Play. (В частности, повторная установка решает проблему.)", this.style);
+				GUI.Label(new Rect(Screen.width / 3 / 2.8f, Screen.height / 4 * 2.8f, Screen.width / 4 * 3, Screen.height), "Не вижу кэш игры. Пожалуйста, переустановите игру с Google Play. (В частности, повторная установка решает проблему.)", this.style);
 				// The button font is larger, width/24: 1280 gives 53.
 				this.style.fontSize = Screen.width / 24;
 				// The button starts one sixth of the way across, is two thirds of the width wide,
 				// and sits at seven eighths of the height.
-				if (GUI.Button(new Rect((float)(Screen.width / 3 / 2), (float)(Screen.height / 8 * 7), (float)(Screen.width / 3 * 2), (float)Screen.height), "Выйти...", this.style))
+				if (GUI.Button(new Rect(Screen.width / 3 / 2, Screen.height / 8 * 7, Screen.width / 3 * 2, Screen.height), "Выйти...", this.style))
 				{
 					Application.Quit();
 				}
@@ -46,9 +46,9 @@ public class OBBNOTALLOW : MonoBehaviour
 			else
 			{
 				this.style.fontSize = Screen.width / 42;
-				GUI.Label(new Rect((float)(Screen.width / 3) / 2.8f, (float)(Screen.height / 4) * 2.8f, (float)(Screen.width / 4 * 3), (float)Screen.height), "Expansion File (.OBB) is not available. Please, reinstall the game from Google Play. (Reinstalling will solve the problem.)", this.style);
+				GUI.Label(new Rect(Screen.width / 3 / 2.8f, Screen.height / 4 * 2.8f, Screen.width / 4 * 3, Screen.height), "Expansion File (.OBB) is not available. Please, reinstall the game from Google Play. (Reinstalling will solve the problem.)", this.style);
 				this.style.fontSize = Screen.width / 24;
-				if (GUI.Button(new Rect((float)(Screen.width / 3 / 2), (float)(Screen.height / 8 * 7), (float)(Screen.width / 3 * 2), (float)Screen.height), "Quit...", this.style))
+				if (GUI.Button(new Rect(Screen.width / 3 / 2, Screen.height / 8 * 7, Screen.width / 3 * 2, Screen.height), "Quit...", this.style))
 				{
 					Application.Quit();
 				}
