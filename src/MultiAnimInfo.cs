@@ -111,7 +111,7 @@ public class MultiAnimInfo : MonoBehaviour
 		{
 			this.currentStateNameHash = this.state.nameHash;
 		}
-		bool foundRow = false;
+		bool handled = false;
 		bool lookedUp = false;
 		// A lookup runs when the state changes, or once when a transition begins. A matching
 		// current state fills currentStateAnimInfo, and a matching next state fills
@@ -123,7 +123,7 @@ public class MultiAnimInfo : MonoBehaviour
 				if (this.state.nameHash.Equals(this.animInfo[i].StateNameHash))
 				{
 					this.currentStateAnimInfo = this.animInfo[i];
-					foundRow = true;
+					handled = true;
 				}
 				else if (this.nextstate.nameHash.Equals(this.animInfo[i].StateNameHash))
 				{
@@ -143,24 +143,24 @@ public class MultiAnimInfo : MonoBehaviour
 		}
 		// When neither state has a table row, they tag the right or left arm once on entry and set
 		// the opponent's "front", without invoking any window.
-		if (!foundRow && lookedUp)
+		if (!handled && lookedUp)
 		{
 			if (this.state.IsName("pronosniypravoyrukoy"))
 			{
 				this.pruka();
 				this.animop.SetBool("front", true);
-				foundRow = true;
+				handled = true;
 			}
 			else if (this.state.IsName("pronosniylevoyrukoy"))
 			{
 				this.lruka();
 				this.animop.SetBool("front", true);
-				foundRow = true;
+				handled = true;
 			}
 		}
 		// A new state with no row and no special case uses nullAnimInfo, so the window test reads
 		// its default zero bounds.
-		if (!foundRow && lookedUp)
+		if (!handled && lookedUp)
 		{
 			this.currentStateAnimInfo = this.nullAnimInfo;
 		}
